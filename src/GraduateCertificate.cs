@@ -1,0 +1,92 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class GraduateCertificate : MonoBehaviour
+{
+    public SingleGradeContent singleGradeContentPrefabs;
+
+    public Transform Content;
+
+    [Header("每个对话的间隔")]
+    public float TextInterval;
+
+    public TotalGrade totalGrade;
+
+    public UIAnimation AfterGraduatButton;
+
+    public IEnumerator DoGraduateCertificate()
+    {
+        //毕业证书里面首先是你的名字
+        yield return DoSentense("姓名：皮皮 专业：土木工程", false, 0);
+        yield return DoSentense("大学四年，岁月匆匆。在这四年间：", false, 0);
+
+        int TotalGrade = 0;
+        int 优Grade = 0;
+        int point = 0;
+        foreach (var subject in SubjectManager.Instance.FinishSubjectList)
+        {
+            TotalGrade += subject.GetDifficulty;
+            if (subject.GetSubjectRate().Equals(SubjectRate.优))
+            {
+                优Grade += subject.GetDifficulty;
+            }
+            point += subject.GetDifficulty * subject.GetDifficulty * (int)(subject.GetSubjectRate()) * 30;
+        }
+        yield return DoSentense("你一共修了" + TotalGrade.ToString() + "的学分，其中" + 优Grade.ToString() + "获得了优秀。", true, point);
+
+        //论文部分
+        int ThesisDenfenseTime = GlobalMemery.ThesisDenfenseRightTimes;
+        int TotalPoint = 0;
+        if (SubjectManager.Instance.selectedThesis != null)
+        {
+            //论文答辩对论文分数有影响
+            TotalPoint = (int)(SubjectManager.Instance.selectedThesis.GetThesisPoint * (1f + ThesisDenfenseTime / 10f));
+        }
+        yield return DoSentense("你的论文答辩，取得了一个不错的成绩。", true, TotalPoint);
+
+        //最终部分
+        GlobalMemery.GraduationPoint = point + TotalPoint;
+        if (GlobalMemery.GraduationPoint > AchivementSystem.Instance.HightestScore)
+        {
+            totalGrade.SetTotalGrade(point + TotalPoint, true);
+            AchivementSystem.Instance.HightestScore = GlobalMemery.GraduationPoint;
+        }
+        else
+        {
+            totalGrade.SetTotalGrade(point + TotalPoint, false);
+        }
+
+        yield return StartCoroutine(totalGrade.GetComponent<UIAnimation>().FadeIn(0.5f));
+
+        yield return new WaitForSeconds(TextInterval);
+
+        yield return StartCoroutine(totalGrade.ComfirmText.FadeIn(0.5f));
+
+        yield return new WaitForSeconds(TextInterval);
+
+        yield return StartCoroutine(totalGrade.Seal.FadeIn(0.5f));
+
+        yield return new WaitForSeconds(TextInterval);
+
+        yield return StartCoroutine(AfterGraduatButton.FadeIn(0.5f));
+
+    }
+
+    public IEnumerator DoSentense(string sentence,bool ShowGrade, int Grade)
+    {
+        
+        SoundManager.Instance.PlayTapSound();
+
+        SingleGradeContent temtext = Instantiate(singleGradeContentPrefabs, Content);
+        temtext.SetSingleGradeContent(sentence, ShowGrade, Grade);
+        yield return StartCoroutine(temtext.GetComponent<UIAnimation>().FadeIn(1f));
+
+        yield return new WaitForSeconds(TextInterval);
+
+        temtext.GetComponent<HorizontalLayoutGroup>().SetLayoutHorizontal();
+
+        Content.GetComponent<VerticalLayoutGroup>().SetLayoutVertical();
+    }
+}
