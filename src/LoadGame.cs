@@ -98,7 +98,7 @@ public class LoadGame : MonoBehaviour
         {
             kuaibaoText.gameObject.SetActive(true);
             强更判断();
-            StartCoroutine(blakCover.GetComponent<UIAnimation>().FadeOut(0.5f));
+            StartCoroutine(SetMenu());
         }
         else
         {

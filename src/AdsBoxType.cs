@@ -1,0 +1,5 @@
+public enum AdsBoxType
+{
+    行动力,
+    商品
+}

@@ -1,0 +1,5 @@
+public enum AdsFor
+{
+    ActionPoint,
+    Goods
+}

@@ -1,0 +1,6 @@
+public enum BookLevel
+{
+    一般,
+    好,
+    很好
+}

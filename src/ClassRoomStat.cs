@@ -1,0 +1,5 @@
+public enum ClassRoomStat
+{
+    空闲,
+    上课
+}

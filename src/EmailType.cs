@@ -1,0 +1,5 @@
+public enum EmailType
+{
+    DeleteByDay,
+    Keep
+}

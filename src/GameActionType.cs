@@ -1,0 +1,6 @@
+public enum GameActionType
+{
+    学习,
+    娱乐,
+    休息
+}

@@ -1,0 +1,7 @@
+public enum LabelDisplayType
+{
+    Always,
+    Random,
+    Event,
+    Character
+}

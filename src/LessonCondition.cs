@@ -1,0 +1,5 @@
+public enum LessonCondition
+{
+    NoCondition,
+    OneSkill
+}

@@ -1,0 +1,6 @@
+public enum MessageColor
+{
+    White,
+    Red,
+    Green
+}

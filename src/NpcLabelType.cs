@@ -1,0 +1,5 @@
+public enum NpcLabelType
+{
+    Character,
+    Item
+}

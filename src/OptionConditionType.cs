@@ -1,0 +1,8 @@
+public enum OptionConditionType
+{
+    NoCondition,
+    OnePropertise,
+    TwoPropertise,
+    SpecialEvent,
+    OtherCharacterRelationShip
+}

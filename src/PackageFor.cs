@@ -1,0 +1,5 @@
+public enum PackageFor
+{
+    ForKuaibao,
+    For4399
+}

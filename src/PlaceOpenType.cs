@@ -1,0 +1,5 @@
+public enum PlaceOpenType
+{
+    Always,
+    Day
+}

@@ -1,0 +1,9 @@
+public enum PlayerPropertiseName
+{
+    Charm,
+    WillPower,
+    Lucky,
+    Wisdom,
+    Skills,
+    CharacterRelationship
+}

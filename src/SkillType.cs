@@ -1,0 +1,6 @@
+public enum SkillType
+{
+    编程,
+    写作,
+    演讲
+}
