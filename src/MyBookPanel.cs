@@ -62,8 +62,12 @@ public class MyBookPanel : MonoBehaviour
         label.text = subject.GetSubjectName + " 掌握度" + subject.GetMasteryLevel.ToString();
         if (subject.GetMasteryLevel == 100)
         {
-            //完全掌握：以后每天都有它的奖励
+            //完全掌握：额外奖励一次，以后每天都有它的奖励
             SubjectManager.Instance.FinishSubjectList.Add(subject);
+            foreach (var reward in subject.GetLearnAdditionReturnPropertise)
+            {
+                Player.Instance.playerPropertise.GainPropertise(reward.propertyName, reward.value);
+            }
             DialogueManager.Instance.SayMyWordAndShowGain(subject.GetFinishWord);
             StartCoroutine(ifFinishSubject.DoShowFinishSubject(subject));
         }

@@ -17,11 +17,11 @@ public class Subject
     private int difficulty;
     //科目依赖的属性
     private List<PropertiseAndValue> propertiseReward;
-    //每学一次返回的属性
+    //每学一次返回的属性，学满以后每天都返回
     private List<PropertiseAndValue> learnReturnPropertise;
     private string finishWord;
-    //完全掌握后每天返回的属性
-    private List<PropertiseAndValue> finishPropertiseReward;
+    //学满时额外返回一次的属性
+    private List<PropertiseAndValue> learnAdditionReturnPropertise;
 
     //掌握度 0~100
     private int masteryLevel;
@@ -37,7 +37,7 @@ public class Subject
         propertiseReward = reward;
         learnReturnPropertise = learnReturn;
         this.finishWord = finishWord;
-        finishPropertiseReward = learnAdditionReturn;
+        learnAdditionReturnPropertise = learnAdditionReturn;
     }
 
     public string GetSubjectName { get { return subjectName; } }
@@ -48,7 +48,8 @@ public class Subject
     public int GetScore { get { return score; } }
     public string GetFinishWord { get { return finishWord; } }
     public List<PropertiseAndValue> GetLearnReturnPropertise { get { return learnReturnPropertise; } }
-    public List<PropertiseAndValue> FinishPropertiseReward { get { return finishPropertiseReward; } }
+    public List<PropertiseAndValue> GetLearnAdditionReturnPropertise { get { return learnAdditionReturnPropertise; } }
+    public List<PropertiseAndValue> FinishPropertiseReward { get { return learnReturnPropertise; } }
 
     //学习一次：越难的课涨得越少，刚学满时开始每天给奖励
     public void Learn()
@@ -76,7 +77,7 @@ public class Subject
 
     private void GainFinishReward()
     {
-        foreach (var reward in finishPropertiseReward)
+        foreach (var reward in FinishPropertiseReward)
         {
             Player.Instance.playerPropertise.GainPropertise(reward.propertyName, reward.value);
         }

@@ -285,6 +285,7 @@ public class SubjectManager : MonoBehaviour
 
                 //需要的科目
                 List<string> NeedSubjectName = new List<string>();
+                foreach (XmlNode need in subject.SelectNodes("descendant::NeedSubject")) NeedSubjectName.Add(need.InnerText);
 
                 //科目名
                 string SubjectName;

@@ -66,10 +66,4 @@ public class ThesisDefense : MonoBehaviour
         }
         yield return new WaitForSeconds(1f);
     }
-
-    //毕业以后：游戏结束
-    public void GameEnd()
-    {
-        GameManager.Instance.GameEnd();
-    }
 }
