@@ -145,12 +145,14 @@ public class CharacterManager : MonoBehaviour
     IEnumerator DoCharacterActivity(Character character, string word)
     {
         yield return StartCoroutine(characterWord.DoContentAndShowGain(character, word));
+        FindObjectOfType<OptionBox>().Hide();
         DialogueManager.Instance.CheckBecomeFriend();
     }
 
     //和物品做的活动
     public void DoItemActivity(string activityName, OptionInfo info)
     {
+        FindObjectOfType<OptionBox>().Hide();
         SpendActivityCost(info);
         switch (activityName)
         {
