@@ -25,11 +25,14 @@ public class ThesisDefense : MonoBehaviour
     IEnumerator DoThesisDenfense()
     {
         GlobalMemery.ThesisDenfenseRightTimes = 0;
-        Thesis mine = SubjectManager.Instance.selectedThesis.GetThesis;
-        List<Thesis> theses = SubjectManager.Instance.ThesisList;
-        yield return StartCoroutine(Ask("老师：你的论文题目是什么？", theses.ConvertAll(t => t.ThesisTitle), mine.ThesisTitle));
-        yield return StartCoroutine(Ask("老师：论文的关键词是哪些？", theses.ConvertAll(t => t.ThesisKeyWords), mine.ThesisKeyWords));
-        yield return StartCoroutine(Ask("老师：简单讲讲你的论文摘要。", theses.ConvertAll(t => t.ThesisAbstract), mine.ThesisAbstract));
+        if (SubjectManager.Instance.selectedThesis != null)
+        {
+            Thesis mine = SubjectManager.Instance.selectedThesis.GetThesis;
+            List<Thesis> theses = SubjectManager.Instance.ThesisList;
+            yield return StartCoroutine(Ask("老师：你的论文题目是什么？", theses.ConvertAll(t => t.ThesisTitle), mine.ThesisTitle));
+            yield return StartCoroutine(Ask("老师：论文的关键词是哪些？", theses.ConvertAll(t => t.ThesisKeyWords), mine.ThesisKeyWords));
+            yield return StartCoroutine(Ask("老师：简单讲讲你的论文摘要。", theses.ConvertAll(t => t.ThesisAbstract), mine.ThesisAbstract));
+        }
         DefenseArea.SetActive(false);
         graduateCertificate.gameObject.SetActive(true);
         yield return StartCoroutine(graduateCertificate.DoGraduateCertificate());
