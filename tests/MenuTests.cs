@@ -69,7 +69,7 @@ public class MenuTests : IDisposable
     public void SavedGameContinuesInANewProcess()
     {
         Play play = Game();
-        play.Do("press EndDay", "click", "press OpenWeChat", "press OpenTaoBao", "press 篮球", "press Buy", "press Box/Close", "press ClosePanel", "press OpenKuaibao", "press 玩moba", "click", "click", "press ClosePhoePanel");
+        play.Do("press EndDay", "click", "press OpenWeChat", "press OpenTaoBao", "press 篮球", "press Buy", "press Box/Close", "press ClosePanel", "press OpenKuaibao", "press 玩moba", "click", "click", "click", "press ClosePhoePanel");
         Character roommate = CharacterManager.Instance.GetCharacter("室友");
         roommate.relationshipAndFavorite.FavoriteDegree = 30;
         InteractiveManager.Instance.MailListAdd(roommate);
