@@ -11,7 +11,7 @@ namespace UnityEngine
     {
         internal readonly string className;
 
-        public AndroidJavaObject(string className, params object[] args) { this.className = className; }
+        public AndroidJavaObject(string className) { this.className = className; }
 
         static string Arg(object a)
         {

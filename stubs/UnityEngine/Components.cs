@@ -1,5 +1,5 @@
 // Stand-in for Unity's built-in components and assets: UnityEngine.Camera, Collider2D/BoxCollider2D + Physics2D
-// (point queries on boxes), Renderer/SpriteRenderer, Sprite, TextMesh, CanvasGroup, AudioSource and AudioClip.
+// (point queries on boxes), Sprite, TextMesh, CanvasGroup, AudioSource and AudioClip.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -56,14 +56,6 @@ namespace UnityEngine
         }
     }
 
-    public class Renderer : Component { }
-
-    public class SpriteRenderer : Renderer
-    {
-        public Sprite sprite;
-        public Color color = Color.white;
-    }
-
     public sealed class Sprite : Object { }
 
     public sealed class TextMesh : Component
@@ -75,15 +67,12 @@ namespace UnityEngine
     {
         public float alpha = 1f;
         public bool blocksRaycasts = true;
-        public bool interactable = true;
     }
 
     public sealed class AudioClip : Object { }
 
     public sealed class AudioSource : Behaviour
     {
-        public AudioClip clip;
-        public void Play() { }
         public void PlayOneShot(AudioClip clip) { }
     }
 }

@@ -33,7 +33,6 @@ namespace UnityEngine
             Input.Reset();
             Random.Reset();
             SceneManager.Reset();
-            Time.timeScale = 1f;
             EventSystem._current = new EventSystem();
             EventSystem.pointerOverUI = false;
         }
@@ -146,11 +145,6 @@ namespace UnityEngine
         static bool Interactable(Selectable s)
         {
             if (!s.interactable || !s.enabled) return false;
-            for (Transform t = s.transform; !(t is null); t = t._parent)
-            {
-                CanvasGroup cg = t.go.GetComponent<CanvasGroup>();
-                if (cg != null && cg.enabled && !cg.interactable) return false;
-            }
             return true;
         }
 

@@ -1,5 +1,5 @@
 // Stand-in for Unity's static services: UnityEngine.Application, PlayerPrefs, Resources (+ TextAsset), JsonUtility,
-// Debug, Time, Screen and Input (+ KeyCode). State is reset by each new ConsolePlayer.
+// Debug, Time, Screen and Input. State is reset by each new ConsolePlayer.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -52,14 +52,12 @@ namespace UnityEngine
             }
         }
 
-        public static int GetInt(string key) { return GetInt(key, 0); }
-        public static int GetInt(string key, int defaultValue)
+        public static int GetInt(string key)
         {
-            return ints.TryGetValue(key, out int v) ? v : defaultValue;
+            return ints.TryGetValue(key, out int v) ? v : 0;
         }
         public static bool HasKey(string key) { return ints.ContainsKey(key); }
         public static void SetInt(string key, int value) { ints[key] = value; Save(); }
-        public static void DeleteAll() { ints.Clear(); Save(); }
         public static void Save()
         {
             StringBuilder sb = new StringBuilder();
@@ -88,7 +86,6 @@ namespace UnityEngine
             }
             return null;
         }
-        public static T Load<T>(string path) where T : Object { return Load(path) as T; }
     }
 
     public static class JsonUtility
@@ -105,7 +102,7 @@ namespace UnityEngine
                 TypeInfoResolver = resolver,
             };
         }
-        static readonly JsonSerializerOptions compact = Make(false), pretty = Make(true);
+        static readonly JsonSerializerOptions compact = Make(false);
 
         // Unity serializes public fields (not properties), skips [NonSerialized], and adds private [SerializeField] fields.
         static void OnlyFields(JsonTypeInfo info)
@@ -130,11 +127,10 @@ namespace UnityEngine
             }
         }
 
-        public static string ToJson(object obj) { return ToJson(obj, false); }
-        public static string ToJson(object obj, bool prettyPrint)
+        public static string ToJson(object obj)
         {
             if (obj == null) return "";
-            return JsonSerializer.Serialize(obj, obj.GetType(), prettyPrint ? pretty : compact);
+            return JsonSerializer.Serialize(obj, obj.GetType(), compact);
         }
         public static T FromJson<T>(string json) { return JsonSerializer.Deserialize<T>(json, compact); }
     }
@@ -143,24 +139,18 @@ namespace UnityEngine
     {
         static string Str(object message) { return message == null ? "Null" : message.ToString(); }
         public static void Log(object message) { Engine.Print("log: " + Str(message)); }
-        public static void LogWarning(object message) { Engine.Print("warning: " + Str(message)); }
         public static void LogError(object message) { Engine.Print("error: " + Str(message)); }
     }
 
     public static class Time
     {
         public static float deltaTime { get { return Engine.DeltaTime; } }
-        public static float time { get { return Engine.time; } }
-        public static float timeScale { get; set; } = 1f;
     }
 
     public static class Screen
     {
         public static int width { get { return 1920; } }
-        public static int height { get { return 1080; } }
     }
-
-    public enum KeyCode { None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32, Mouse0 = 323 }
 
     public static class Input
     {
@@ -171,7 +161,5 @@ namespace UnityEngine
         public static Vector3 mousePosition { get { return _mousePosition; } }
         public static bool GetMouseButtonDown(int button) { return button == 0 && Engine.frame == downFrame; }
         public static bool GetMouseButton(int button) { return button == 0 && Engine.frame == downFrame; }
-        public static bool GetMouseButtonUp(int button) { return button == 0 && Engine.frame == downFrame + 1; }
-        public static bool GetKeyDown(KeyCode key) { return false; }
     }
 }

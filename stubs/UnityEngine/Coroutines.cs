@@ -1,13 +1,11 @@
-// Stand-in for Unity's coroutine yield types: UnityEngine.YieldInstruction, Coroutine, WaitForSeconds,
+// Stand-in for Unity's coroutine yield types: UnityEngine.Coroutine, WaitForSeconds,
 // WaitForEndOfFrame, AsyncOperation and CustomYieldInstruction. Engine.cs steps them each frame.
 using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class YieldInstruction { }
-
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal MonoBehaviour owner;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
@@ -18,18 +16,18 @@ namespace UnityEngine
         internal Coroutine() { }
     }
 
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal readonly float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
-    public sealed class WaitForEndOfFrame : YieldInstruction
+    public sealed class WaitForEndOfFrame
     {
         public WaitForEndOfFrame() { }
     }
 
-    public class AsyncOperation : YieldInstruction
+    public class AsyncOperation
     {
         internal bool _isDone;
         internal float _progress;

@@ -337,7 +337,6 @@ namespace UnityEngine
             Step(co);
             return co;
         }
-        public static void StopCoroutine(Coroutine co) { if (co != null) co.done = true; }
         public static void StopAllCoroutines(MonoBehaviour mb)
         {
             foreach (Coroutine co in coroutines) if (ReferenceEquals(co.owner, mb)) co.done = true;
@@ -470,7 +469,6 @@ namespace UnityEngine
             dt.localPosition = st.localPosition;
             dt.localScale = st.localScale;
             dt.sizeDelta = st.sizeDelta;
-            dt.anchoredPosition = st.anchoredPosition;
             foreach (Component c in src.components)
             {
                 if (c is Transform || c.destroyed) continue;

@@ -162,10 +162,8 @@ namespace UnityEngine.Networking
             return true;
         }
 
-        public bool isDone { get { return Check(); } }
         public bool isNetworkError { get { return Check() && job.networkError != null; } }
         public bool isHttpError { get { return Check() && job.networkError == null && job.status >= 400; } }
-        public long responseCode { get { return Check() ? job.status : 0; } }
         public string error
         {
             get

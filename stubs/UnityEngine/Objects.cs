@@ -13,8 +13,6 @@ namespace UnityEngine
 
         public virtual string name { get { return _name; } set { _name = value; } }
 
-        internal bool Alive { get { return !destroyed; } }
-
         public static bool operator ==(Object a, Object b)
         {
             bool an = a is null, bn = b is null;
@@ -24,7 +22,6 @@ namespace UnityEngine
             return ReferenceEquals(a, b);
         }
         public static bool operator !=(Object a, Object b) { return !(a == b); }
-        public static implicit operator bool(Object o) { return !(o is null) && !o.destroyed; }
         public override bool Equals(object other)
         {
             if (other is null) return destroyed;
@@ -41,12 +38,6 @@ namespace UnityEngine
         {
             foreach (Object o in Engine.FindActive(typeof(T))) return (T)o;
             return null;
-        }
-        public static T[] FindObjectsOfType<T>() where T : Object
-        {
-            List<T> list = new List<T>();
-            foreach (Object o in Engine.FindActive(typeof(T))) list.Add((T)o);
-            return list.ToArray();
         }
 
         public static T Instantiate<T>(T original) where T : Object { return Instantiate(original, null); }
@@ -67,10 +58,7 @@ namespace UnityEngine
         public override string name { get { return go?.name; } set { if (!(go is null)) go.name = value; } }
 
         public T GetComponent<T>() { return go.GetComponent<T>(); }
-        public T[] GetComponents<T>() { return go.GetComponents<T>(); }
         public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
-        public T GetComponentInChildren<T>(bool includeInactive) { return go.GetComponentInChildren<T>(includeInactive); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return go.GetComponentsInChildren<T>(includeInactive); }
         public T GetComponentInParent<T>() { return go.GetComponentInParent<T>(); }
     }
 
@@ -92,10 +80,7 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
-        public void StopCoroutine(Coroutine routine) { Engine.StopCoroutine(routine); }
-        public void StopAllCoroutines() { Engine.StopAllCoroutines(this); }
         public void Invoke(string methodName, float time) { Engine.Invoke(this, methodName, time); }
-        public void CancelInvoke() { Engine.CancelInvoke(this); }
     }
 
     public sealed class GameObject : Object
@@ -104,12 +89,7 @@ namespace UnityEngine
         internal RectTransform _transform;
         internal bool _activeSelf = true;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, true) { }
-        public GameObject(string name, params Type[] components) : this(name, true)
-        {
-            if (components != null) foreach (Type t in components) AddComponent(t);
-        }
         internal GameObject(string name, bool register)
         {
             this.name = name;
@@ -138,16 +118,15 @@ namespace UnityEngine
             Engine.ChangeHierarchy(this, () => _activeSelf = value);
         }
 
-        public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
-        public Component AddComponent(Type componentType)
+        public T AddComponent<T>() where T : Component
         {
-            if (typeof(Transform).IsAssignableFrom(componentType)) return _transform;
-            Component c = (Component)Activator.CreateInstance(componentType, true);
+            if (typeof(Transform).IsAssignableFrom(typeof(T))) return (T)(Component)_transform;
+            Component c = (Component)Activator.CreateInstance(typeof(T), true);
             c.go = this;
             components.Add(c);
             Engine.Dirty();
             if (activeInHierarchy) Engine.Activate(c);
-            return c;
+            return (T)c;
         }
 
         public T GetComponent<T>()
@@ -155,16 +134,9 @@ namespace UnityEngine
             foreach (Component c in components) if (c is T t && !c.destroyed) return t;
             return default(T);
         }
-        public T[] GetComponents<T>()
+        public T GetComponentInChildren<T>()
         {
-            List<T> list = new List<T>();
-            foreach (Component c in components) if (c is T t && !c.destroyed) list.Add(t);
-            return list.ToArray();
-        }
-        public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
-        public T GetComponentInChildren<T>(bool includeInactive)
-        {
-            T[] all = GetComponentsInChildren<T>(includeInactive);
+            T[] all = GetComponentsInChildren<T>(false);
             return all.Length > 0 ? all[0] : default(T);
         }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
@@ -201,7 +173,6 @@ namespace UnityEngine
         public Vector3 localScale = Vector3.one;
 
         public Vector3 position { get { return localPosition; } set { localPosition = value; } }
-        public Transform parent { get { return _parent; } }
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
 
@@ -216,14 +187,6 @@ namespace UnityEngine
                 if (parent is null) Engine.roots.Add(go); else parent.children.Add(this);
                 Engine.Dirty();
             });
-        }
-
-        public void SetAsLastSibling()
-        {
-            List<Transform> list = _parent?.children;
-            if (list != null) { list.Remove(this); list.Add(this); }
-            else { Engine.roots.Remove(go); Engine.roots.Add(go); }
-            Engine.Dirty();
         }
 
         public Transform Find(string name)
@@ -243,7 +206,6 @@ namespace UnityEngine
     public sealed class RectTransform : Transform
     {
         public Vector2 sizeDelta = new Vector2(100f, 100f);
-        public Vector2 anchoredPosition;
     }
 
     [AttributeUsage(AttributeTargets.Field | AttributeTargets.Method)]
@@ -255,15 +217,13 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field | AttributeTargets.Method)]
     public sealed class HeaderAttribute : Attribute
     {
-        public readonly string header;
-        public HeaderAttribute(string header) { this.header = header; }
+        public HeaderAttribute(string header) { }
     }
 
     [AttributeUsage(AttributeTargets.Field | AttributeTargets.Method)]
     public sealed class ContextMenu : Attribute
     {
-        public readonly string itemName;
-        public ContextMenu(string itemName) { this.itemName = itemName; }
+        public ContextMenu(string itemName) { }
     }
 }
 
@@ -271,8 +231,5 @@ namespace UnityEngine.Serialization
 {
     // Present so that `using UnityEngine.Serialization;` resolves; nothing in src uses it.
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
-    public sealed class FormerlySerializedAsAttribute : Attribute
-    {
-        public FormerlySerializedAsAttribute(string oldName) { }
-    }
+    public sealed class FormerlySerializedAsAttribute : Attribute { }
 }

@@ -5,11 +5,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene
-    {
-        public string name { get; internal set; }
-    }
-
     public static class SceneManager
     {
         static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>();
@@ -18,8 +13,6 @@ namespace UnityEngine.SceneManagement
         internal static void Reset() { active = ""; }
 
         public static void RegisterScene(string name, Action build) { builders[name] = build; }
-
-        public static Scene GetActiveScene() { return new Scene { name = active }; }
 
         public static void LoadScene(string sceneName)
         {

@@ -1,6 +1,6 @@
 // Stand-in for Unity's UI: UnityEngine.Events (UnityEvent, UnityAction, plus AddPersistentListener so scenes built in
-// code can bind handlers by name, as a scene file would), UnityEngine.EventSystems (UIBehaviour, EventSystem) and
-// UnityEngine.UI (Text, Image, Button, Toggle, InputField, ScrollRect, layout groups). Nothing is drawn.
+// code can bind handlers by name, as a scene file would), UnityEngine.EventSystems (EventSystem) and
+// UnityEngine.UI (Text, Image, Button, Toggle, InputField, layout groups). Nothing is drawn.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -9,7 +9,6 @@ using System.Reflection;
 namespace UnityEngine.Events
 {
     public delegate void UnityAction();
-    public delegate void UnityAction<T0>(T0 arg0);
 
     public abstract class UnityEventBase
     {
@@ -99,34 +98,17 @@ namespace UnityEngine.Events
         readonly List<UnityAction> listeners = new List<UnityAction>();
         public void AddListener(UnityAction call) { listeners.Add(call); }
         public void RemoveAllListeners() { listeners.Clear(); }
-        public void Invoke() { InvokeWith(false, null); }
         internal override void InvokeWith(bool hasArg, object arg)
         {
             InvokePersistent(hasArg, arg);
             foreach (UnityAction a in listeners.ToArray()) a();
         }
     }
-
-    public class UnityEvent<T0> : UnityEventBase
-    {
-        readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
-        public void AddListener(UnityAction<T0> call) { listeners.Add(call); }
-        public void RemoveAllListeners() { listeners.Clear(); }
-        public void Invoke(T0 arg0) { InvokeWith(true, arg0); }
-        internal override void InvokeWith(bool hasArg, object arg)
-        {
-            InvokePersistent(hasArg, arg);
-            T0 v = hasArg ? (T0)Convert(arg, typeof(T0)) : default(T0);
-            foreach (UnityAction<T0> a in listeners.ToArray()) a(v);
-        }
-    }
 }
 
 namespace UnityEngine.EventSystems
 {
-    public class UIBehaviour : MonoBehaviour { }
-
-    public class EventSystem : UIBehaviour
+    public class EventSystem : MonoBehaviour
     {
         internal static EventSystem _current;
         internal static bool pointerOverUI;
@@ -138,29 +120,24 @@ namespace UnityEngine.EventSystems
 namespace UnityEngine.UI
 {
     using UnityEngine.Events;
-    using UnityEngine.EventSystems;
 
-    public abstract class Graphic : UIBehaviour
+    public abstract class Graphic : MonoBehaviour
     {
         public Color color = Color.white;
     }
 
-    public abstract class MaskableGraphic : Graphic { }
-
-    public class Text : MaskableGraphic
+    public class Text : Graphic
     {
         string _text = "";
         public virtual string text { get { return _text; } set { _text = value; } }
-        public int fontSize = 14;
     }
 
-    public class Image : MaskableGraphic
+    public class Image : Graphic
     {
         public Sprite sprite;
-        public float fillAmount = 1f;
     }
 
-    public class Selectable : UIBehaviour
+    public class Selectable : MonoBehaviour
     {
         public bool interactable = true;
     }
@@ -173,13 +150,11 @@ namespace UnityEngine.UI
 
     public class Toggle : Selectable
     {
-        public class ToggleEvent : UnityEvent<bool> { }
-        public ToggleEvent onValueChanged = new ToggleEvent();
         bool _isOn;
         public bool isOn
         {
             get { return _isOn; }
-            set { if (_isOn == value) return; _isOn = value; onValueChanged.Invoke(value); }
+            set { if (_isOn == value) return; _isOn = value; }
         }
     }
 
@@ -188,27 +163,17 @@ namespace UnityEngine.UI
         public string text = "";
     }
 
-    public class ScrollRect : UIBehaviour
-    {
-        public float verticalNormalizedPosition = 1f;
-    }
-
-    public abstract class LayoutGroup : UIBehaviour
+    public abstract class LayoutGroup : MonoBehaviour
     {
         public RectOffset padding = new RectOffset();
     }
 
-    public abstract class HorizontalOrVerticalLayoutGroup : LayoutGroup
-    {
-        public float spacing;
-    }
-
-    public class VerticalLayoutGroup : HorizontalOrVerticalLayoutGroup
+    public class VerticalLayoutGroup : LayoutGroup
     {
         public void SetLayoutVertical() { }
     }
 
-    public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup
+    public class HorizontalLayoutGroup : LayoutGroup
     {
         public void SetLayoutHorizontal() { }
     }
@@ -224,8 +189,7 @@ namespace UnityEngine
 {
     public class RectOffset
     {
-        public int left, right, top, bottom;
+        public int top, bottom;
         public RectOffset() { }
-        public RectOffset(int left, int right, int top, int bottom) { this.left = left; this.right = right; this.top = top; this.bottom = bottom; }
     }
 }
