@@ -33,7 +33,6 @@ public class Timer : MonoBehaviour
 
     public int GetDay { get { return day; } }
     public int GetActionPoint { get { return actionPoint; } }
-    public int GetMaxActionPoint { get { return maxActionPoint; } }
     //存档读取用
     public int SetDay { set { day = value; } }
     public int SetActionPoint { set { actionPoint = value; } }

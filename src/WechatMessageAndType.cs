@@ -7,7 +7,6 @@ using System.Text.RegularExpressions;
 public class WechatMessageAndType
 {
     public XmlNode message;
-    public DialogueType dialogueType;
     public bool IsOnlySendOnce;
     /// <summary>
     /// 第一句话，用来记录只发一次的消息是否已经收到过
@@ -17,7 +16,6 @@ public class WechatMessageAndType
     public WechatMessageAndType(XmlNode message, DialogueType type, bool isOnlySendOnce)
     {
         this.message = message;
-        dialogueType = type;
         IsOnlySendOnce = isOnlySendOnce;
         FirstSentece = Regex.Split(message.SelectSingleNode("./Content").InnerText, "；")[0];
     }

@@ -8,13 +8,6 @@ public class PhoneTests
     const string Chat = "ChattingContent", Mama = "Canvas/PhonePanel/ContactsPage/妈妈/Text";
     static InteractiveManager IM => InteractiveManager.Instance;
 
-    static Play NewGame()
-    {
-        Play play = new Play("01-Game");
-        play.Do("click", "click", "click", "click", "press FinishSelectCourse");
-        return play;
-    }
-
     static string EndDay(Play play) => play.Do("press MyTablePanel/EndDay", "click");
 
     static string Today() => string.Join("|", IM.MessagesToday.ConvertAll(m => m.ChattingXmlText.SelectSingleNode("./Content").InnerText.Split('；')[0]));
@@ -22,7 +15,7 @@ public class PhoneTests
     [Fact]
     public void MamasMessageIsAChatWithOptionTransferAndRewards()
     {
-        Play play = NewGame();
+        Play play = Play.NewGame();
         EndDay(play);
         Assert.Contains("还有未读的消息呢", play.Do("press MyTablePanel/CloseMyTablePanel", "click"));
         play.Do("press MyTablePanel/OpenWeChat");
@@ -39,7 +32,7 @@ public class PhoneTests
     [Fact]
     public void ReturnClearsTheChatAndItIsRereadWithoutPayingAgain()
     {
-        Play play = NewGame();
+        Play play = Play.NewGame();
         EndDay(play);
         Assert.Contains("not interactable", play.Do("press MyTablePanel/OpenWeChat", "press 妈妈", "wait 2", "press ChatPage/OpenContacts"));
         play.Do("press 有点紧", "wait 2", "press ChatPage/OpenContacts");
@@ -57,7 +50,7 @@ public class PhoneTests
     [Fact]
     public void ANewFriendSendsTheSpecialMessageAndItKeepsTheBedClosed()
     {
-        Play play = NewGame();
+        Play play = Play.NewGame();
         play.Do("press MyTablePanel/CloseMyTablePanel", "press HUD/OpenMap", "press 图书馆");
         for (int i = 0; i < 6; i++)
         {
@@ -74,7 +67,7 @@ public class PhoneTests
     [Fact]
     public void TheWelcomeMailIsReadAndLeavesTheBoxNextDay()
     {
-        Play play = NewGame();
+        Play play = Play.NewGame();
         IM.SendEmail(new OriginEmail { emailType = EmailType.Keep, title = "未读" });
         IM.SendEmail(new OriginEmail { emailType = EmailType.DeleteByDay, title = "广告" });
         Assert.Contains("MailText] 教务处：欢迎入学！", play.Do("press HUD/OpenWeChat", "press OpenMailBox", "press 入学通知"));
@@ -87,7 +80,7 @@ public class PhoneTests
     [Fact]
     public void KuaibaoButtonsSpendActionPointsAndShowTheirGains()
     {
-        Play play = NewGame();
+        Play play = Play.NewGame();
         play.Do("press MyTablePanel/OpenWeChat", "press OpenKuaibao");
         Assert.Contains("CharacterWord/Content]", play.Do("press ClickMyUniversity", "click", "click", "click"));
         string[] gains = { "智力+15", "想象力+15", "记忆力+15" };
@@ -107,7 +100,7 @@ public class PhoneTests
     [Fact]
     public void BooksReadInTheLibraryShowInTheRecordAndAreSaved()
     {
-        Play play = NewGame();
+        Play play = Play.NewGame();
         play.Do("press MyTablePanel/CloseMyTablePanel", "press HUD/OpenMap", "press 图书馆");
         play.Do("click 古籍经典", "press Option1", "click", "click", "click 文学艺术", "press Option1", "click", "click");
         string panel = play.Do("click 借阅记录", "press Option1");
@@ -123,7 +116,7 @@ public class PhoneTests
     [Fact]
     public void ReadingTitlesFollowTheBookCount()
     {
-        NewGame();
+        Play.NewGame();
         int[] at = { 5, 15, 30, 50, 75, 80 };
         for (int t = 0; t < at.Length; t++)
         {
@@ -149,7 +142,7 @@ public class PhoneTests
     [Fact]
     public void MessagesFollowDayAndYearAndOnceOnlyOnesAreNotResent()
     {
-        Play play = NewGame();
+        Play play = Play.NewGame();
         Assert.Equal("", Today());
         EndDay(play);
         Assert.Equal("新学期开始了，要好好学习啊。", Today());
@@ -173,7 +166,7 @@ public class PhoneTests
     [Fact]
     public void ChatCommandsAndTalkEndRewardsApply()
     {
-        Play play = NewGame();
+        Play play = Play.NewGame();
         Character roommate = CharacterManager.Instance.GetCharacter("室友");
         IM.MailListAdd(roommate);
         string shown = play.Do("press MyTablePanel/OpenWeChat", "press 室友", "wait 2", "press 来啊", "wait 2");

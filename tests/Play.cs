@@ -23,6 +23,14 @@ public sealed class Play
         Player.Load(scene);
     }
 
+    /// <summary>A new game past the intro, the first-day words and the course selection.</summary>
+    public static Play NewGame(string dataPath = null)
+    {
+        Play play = new Play("01-Game", dataPath);
+        play.Do("click", "click", "click", "click", "press FinishSelectCourse");
+        return play;
+    }
+
     public string All => output.ToString();
 
     /// <summary>Runs commands and returns what they printed.</summary>

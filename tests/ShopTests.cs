@@ -4,19 +4,12 @@ using Xunit;
 
 public class ShopTests
 {
-    static Play NewGame(string path = null)
-    {
-        Play play = new Play("01-Game", path);
-        play.Do("click", "click", "click", "click", "press FinishSelectCourse");
-        return play;
-    }
-
     static bool Owned(string name) => InteractiveManager.Instance.IsCommodityOwn(name);
 
     [Fact]
     public void ShopListsTheItemsAndBuysOneWithMoneyFromATransfer()
     {
-        Play play = NewGame();
+        Play play = Play.NewGame();
         play.Do("press EndDay", "click", "press OpenWeChat", "press 妈妈", "wait 3", "press 有点紧", "wait 3");
         Assert.Equal(600, Player.Instance.GetMoney);
         string shown = play.Do("press OpenTaoBao");
@@ -34,7 +27,7 @@ public class ShopTests
     [Fact]
     public void TooDearIsSaidAndNotBoughtAndAnOwnedItemCannotBeBoughtAgain()
     {
-        Play play = NewGame();
+        Play play = Play.NewGame();
         string shown = play.Do("press OpenWeChat", "press OpenTaoBao", "press 爱尼玛电动车", "press Buy");
         Assert.Contains("钱不够了……", shown);
         Assert.Equal(500, Player.Instance.GetMoney);
@@ -49,7 +42,7 @@ public class ShopTests
     [Fact]
     public void AdsGiveEachItemWithItsEffectAndSkatesAndScaleComeBackNextGame()
     {
-        Play play = NewGame();
+        Play play = Play.NewGame();
         play.Do("press OpenWeChat", "press OpenTaoBao");
         PlayerPropertise p = Player.Instance.playerPropertise;
         InteractiveManager im = InteractiveManager.Instance;
@@ -62,7 +55,7 @@ public class ShopTests
         Assert.Equal((2, 2, 15, win + 10, book + 10, 10), (p.HealthGainEveryday, p.HappinessGainEveryday, p.GetCharm, im.WinRate, im.FindGoodBookRate, Player.Instance.PartTimeJobEffecien));
         Assert.Equal(500, Player.Instance.GetMoney);
 
-        NewGame(play.DataPath);
+        Play.NewGame(play.DataPath);
         Assert.True(Owned("轮滑鞋") && Owned("体重秤"));
         Assert.False(Owned("篮球") || Owned("爱尼玛电动车"));
         p = Player.Instance.playerPropertise;
@@ -76,7 +69,7 @@ public class ShopTests
     {
         string path = Directory.CreateTempSubdirectory("game").FullName;
         File.WriteAllText(path + "/playerprefs.txt", "已兑换物品=1\n开启兑换功能=1\n");
-        Play play = NewGame(path);
+        Play play = Play.NewGame(path);
         Assert.True(Owned("爱尼玛电动车"));
         Assert.Contains("行动力：105/110", play.Do("press OpenMap", "press 图书馆"));
         play.Do("press OpenSettingPanel", "press SaveAndReturn", "wait 3");
@@ -91,7 +84,7 @@ public class ShopTests
     [Fact]
     public void AnAdGivesAHundredActionPointsThreeTimesAYear()
     {
-        Play play = NewGame();
+        Play play = Play.NewGame();
         for (int i = 0; i < 10; i++)
         {
             play.Do("press OpenMap", "press 图书馆");
@@ -114,7 +107,7 @@ public class ShopTests
         LoadGame.packageFor = PackageFor.For4399;
         try
         {
-            Play play = NewGame();
+            Play play = Play.NewGame();
             Assert.True(GameObject.Find("Canvas/HUD/4399").activeInHierarchy);
             string shown = play.Do("press OpenWeChat", "press OpenTaoBao", "press 轮滑鞋", "press DetailBox/Box/WatchAds");
             Assert.Contains("ad: AdUnion video", shown);

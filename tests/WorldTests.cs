@@ -4,13 +4,6 @@ using Xunit;
 
 public class WorldTests
 {
-    static Play Start(string dataPath = null)
-    {
-        Play play = new Play("01-Game", dataPath);
-        play.Do("click", "click", "click", "click", "press FinishSelectCourse");
-        return play;
-    }
-
     static int AP => Timer.Instance.GetActionPoint;
     static int Favour(string who) => CharacterManager.Instance.GetCharacter(who).relationshipAndFavorite.GetFavoriteDegree;
     static bool Shown(string label) => GameObject.Find(label) != null;
@@ -18,7 +11,7 @@ public class WorldTests
     [Fact]
     public void WalkingStopsAtThingsAndTheyOpenTheirPanels()
     {
-        Play play = Start();
+        Play play = Play.NewGame();
         play.Do("press CloseMyTablePanel", "click 窗户");
         Assert.Equal(150f, Player.Instance.transform.position.x);
         Assert.Contains("[Canvas/MyBedPanel/Sleep/Text] 睡觉", play.Do("click MyBed"));
@@ -31,7 +24,7 @@ public class WorldTests
     [Fact]
     public void ClickingAPersonOffersOptionsAndAnActivityRaisesFavourThenTheBoxHides()
     {
-        Play play = Start();
+        Play play = Play.NewGame();
         string shown = play.Do("press CloseMyTablePanel", "click 室友");
         Assert.Contains("[Canvas/OptionBox/Option2/MoneySpend] 50", shown);
         Assert.Contains("[Canvas/OptionBox/Option3/Condition] 智商>50解锁", shown);
@@ -49,7 +42,7 @@ public class WorldTests
     [Fact]
     public void FavourAtTheFriendMarkMakesAWeChatContact()
     {
-        Play play = Start();
+        Play play = Play.NewGame();
         play.Do("press CloseMyTablePanel");
         string[] meal = { "click 室友", "press Option2", "click", "click", "click" };
         play.Do(meal);
@@ -63,7 +56,7 @@ public class WorldTests
     [Fact]
     public void TheMapTakesThePlayerToAnotherPlaceForActionPoints()
     {
-        Play play = Start();
+        Play play = Play.NewGame();
         play.Do("press CloseMyTablePanel");
         Assert.Contains("[Canvas/PhonePanel/MapPage/操场/Text] 操场", play.Do("press OpenMap"));
         play.Do("press 操场");
@@ -79,7 +72,7 @@ public class WorldTests
     [Fact]
     public void ARankedGameSpendsActionPointsAndAPromotionIsSaid()
     {
-        Play play = Start();
+        Play play = Play.NewGame();
         InteractiveManager im = InteractiveManager.Instance;
         im.WinRate = 0;
         Assert.Contains("输了一局排位……", play.Do("press 排位"));
@@ -98,7 +91,7 @@ public class WorldTests
     [Fact]
     public void AnOptionUnlocksOnlyAboveEachOfItsMarks()
     {
-        Play play = Start();
+        Play play = Play.NewGame();
         OptionInfo info = new OptionInfo { OptionOrder = 4, OptionName = "借笔记", InfoType = NpcLabelType.Character, CharacterOrItemName = "室友", ActivityName = "聊天", optionConditionType = OptionConditionType.TwoPropertise, PropertiseOne = PlayerPropertiseName.CharacterRelationship, propertiseOneMinValue = 4, PropertiseTwo = PlayerPropertiseName.Wisdom, propertiseTwoMinValue = 50 };
         GameObject.Find("室友").GetComponent<NpcLabel>().OptionInfoList.Add(info);
         Player.Instance.playerPropertise.GainWisdom(40);
@@ -116,7 +109,7 @@ public class WorldTests
     [Fact]
     public void AnActivityIsRefusedWithoutMoneyOrActionPoints()
     {
-        Play play = Start();
+        Play play = Play.NewGame();
         Player.Instance.TrySpendMoney(460);
         play.Do("press CloseMyTablePanel", "click 室友");
         Assert.Contains("钱不够了……", play.Do("press Option2"));
@@ -132,7 +125,7 @@ public class WorldTests
     {
         string data = Directory.CreateTempSubdirectory("game").FullName;
         File.WriteAllText(Path.Combine(data, "playerprefs.txt"), "已兑换物品=1\n开启兑换功能=1\n");
-        Play play = Start(data);
+        Play play = Play.NewGame(data);
         play.Do("press CloseMyTablePanel", "press OpenMap", "press 图书馆");
         Assert.Equal(105, AP);
         Timer.Instance.ActionPointComsume(101);
@@ -144,7 +137,7 @@ public class WorldTests
     [Fact]
     public void LabelsShowByTheirRulesForTheDay()
     {
-        Play play = Start();
+        Play play = Play.NewGame();
         void Go(string place) => play.Do("press OpenMap", "press " + place);
         void Sleep(int days)
         {
