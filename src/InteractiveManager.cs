@@ -630,7 +630,6 @@ public class InteractiveManager : MonoBehaviour
     {
         MailList.Add(character);
         GenerateCharacterWeChatMessageCommand(character.GetCharacterName);
-        CharacterWeChatMessageCommandList[CharacterWeChatMessageCommandList.Count - 1].SendGameBegginMessage();
         MailListSort();
     }
 
@@ -1094,6 +1093,7 @@ public class InteractiveManager : MonoBehaviour
     {
        
         LoadOriginMailList();
+        CharacterWeChatMessageCommandList.ForEach(cwmc => cwmc.SendGameBegginMessage());
         SetAllLolData(0, 30);
         SendEmail(new OriginEmail { emailType = EmailType.Keep, sender = "教务处", title = "入学通知", content = "欢迎入学！每学年第10天是考试日，请按时选课、认真学习。" });
 
@@ -1136,10 +1136,10 @@ public class InteractiveManager : MonoBehaviour
             InteractiveManagerDateSaver loadnote = (InteractiveManagerDateSaver)formatter2.Deserialize(loadFile);
             loadFile.Close();
 
-            ReceivedMessagesFirstSentence = loadnote.RecieveMailFirstSentenceList;
             //读取两个邮箱信号
             LoadMailList(loadnote.MailistName);
 
+            ReceivedMessagesFirstSentence = loadnote.RecieveMailFirstSentenceList;
             
 
             CommodityList = loadnote.CommoditiseList;

@@ -28,6 +28,8 @@ public class PhonePanel : MonoBehaviour
     public GameObject MailButtonPrefab;
     public Transform MailContent;
     public Text MailText;
+    // 邮箱按钮上的字，有未读邮件时标出（未读）
+    public Text MailBoxButtonText;
 
     // 淘宝界面关闭时会销毁自己，所以每次从预设体生成
     public TaoBaoPanel TaoBaoPanelPrefab;
@@ -55,6 +57,12 @@ public class PhonePanel : MonoBehaviour
         MapPage.SetActive(page == MapPage);
         MailBoxPage.SetActive(page == MailBoxPage);
         KuaibaoPage.SetActive(page == KuaibaoPage);
+        ShowUnreadMail();
+    }
+
+    void ShowUnreadMail()
+    {
+        MailBoxButtonText.text = "邮箱" + (InteractiveManager.Instance.CheckUnreadMail() ? "（未读）" : "");
     }
 
     void ClearContent(Transform content)
@@ -139,6 +147,7 @@ public class PhonePanel : MonoBehaviour
             {
                 MailText.text = eb.email.sender + "：" + eb.email.content;
                 eb.EmailIsCheck = true;
+                ShowUnreadMail();
             });
         }
     }

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -15,13 +16,6 @@ public class MenuTests : IDisposable
     }
 
     const string Message = "[Canvas/EnterKeyPanel/ExchangeKeySystem/Message] ";
-
-    static Play Game()
-    {
-        Play play = new Play("01-Game");
-        play.Do("click", "click", "click", "click", "press 音乐鉴赏", "press FinishSelectCourse");
-        return play;
-    }
 
     [Fact]
     public void MenuPanelsAndNewGame()
@@ -68,8 +62,9 @@ public class MenuTests : IDisposable
     [Fact]
     public void SavedGameContinuesInANewProcess()
     {
-        Play play = Game();
-        play.Do("press EndDay", "click", "press OpenWeChat", "press OpenTaoBao", "press 篮球", "press Buy", "press Box/Close", "press ClosePanel", "press OpenKuaibao", "press 玩moba", "click", "click", "click", "press ClosePhoePanel");
+        Play play = Play.NewGame(null, "音乐鉴赏");
+        play.Sleep();
+        play.Do("press OpenWeChat", "press OpenTaoBao", "press 篮球", "press Buy", "press Box/Close", "press ClosePanel", "press OpenKuaibao", "press 玩moba", "click", "click", "click", "press ClosePhoePanel");
         Character roommate = CharacterManager.Instance.GetCharacter("室友");
         roommate.relationshipAndFavorite.FavoriteDegree = 30;
         InteractiveManager.Instance.MailListAdd(roommate);
@@ -82,7 +77,7 @@ public class MenuTests : IDisposable
         Assert.Contains("好像做了一个梦", play.Do("wait 3"));
         Play again = new Play("01-Game", play.DataPath);
         Assert.Contains("好像做了一个梦", again.All);
-        Assert.Equal((2, 90, SchoolYear.第二学年, 2, 400), (Timer.Instance.GetDay, Timer.Instance.GetActionPoint, GameManager.Instance.CurrentSchoolYear, GlobalMemery.HealthBuffDic["感冒"], Player.Instance.GetMoney));
+        Assert.Equal((2, 90, SchoolYear.第二学年, 2, 600), (Timer.Instance.GetDay, Timer.Instance.GetActionPoint, GameManager.Instance.CurrentSchoolYear, GlobalMemery.HealthBuffDic["感冒"], Player.Instance.GetMoney));
         Assert.Equal(properties, JsonUtility.ToJson(Player.Instance.playerPropertise));
         Assert.Equal(30, CharacterManager.Instance.GetCharacter("室友").relationshipAndFavorite.GetFavoriteDegree);
         Assert.Contains(InteractiveManager.Instance.MailList, c => c.GetCharacterName == "室友");
@@ -161,7 +156,7 @@ public class MenuTests : IDisposable
         Assert.Null(GameObject.Find("Canvas/EnterKeyPanel"));
     }
 
-    static float SplashAlpha() => GameObject.Find("Canvas").transform.Find("SplashFor4399").GetComponent<CanvasGroup>().alpha;
+    static float SplashAlpha() => ((UIAnimation)typeof(LoadGame).GetField("SplashFor4399", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Find<LoadGame>())).GetComponent<CanvasGroup>().alpha;
 
     [Fact]
     public void Channel4399SplashOnceSdksAndLabel()
@@ -181,17 +176,17 @@ public class MenuTests : IDisposable
     [Fact]
     public void AndroidTestButtonsPrintAndBuyNothing()
     {
-        string shown = Game().Do("press OpenSettingPanel", "press Test1", "press Test2", "press Test3", "press Test4", "press Test5", "press Toast", "press Check");
+        string shown = Play.NewGame(null, "音乐鉴赏").Do("press OpenSettingPanel", "press Test1", "press Test2", "press Test3", "press Test4", "press Test5", "press Toast", "press Check");
         Assert.All(new[] { "initSDK(", "ShowBuyBox(", "showSDKVersion(", "StaticTest(", "MakeToast(", "IsSuccess(" }, c => Assert.Contains(c, shown));
-        Assert.Equal(500, Player.Instance.GetMoney);
+        Assert.Equal(700, Player.Instance.GetMoney);
     }
 
     [Fact]
     public void StudentCardShowsThePlayer()
     {
-        Play play = Game();
+        Play play = Play.NewGame(null, "音乐鉴赏");
         string shown = play.Do("press OpenStudentCardPanel");
-        Assert.Contains("[Canvas/StudentCard/Money] 金钱：500", shown);
+        Assert.Contains("[Canvas/StudentCard/Money] 金钱：700", shown);
         Assert.Contains("[Canvas/StudentCard/Propertise] 智商：10  情商：10  意志力：10  幸运：10", shown);
         play.Do("press CloseStudentCardPanel");
         Assert.Null(GameObject.Find("Canvas/StudentCard"));

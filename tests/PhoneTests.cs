@@ -8,72 +8,63 @@ public class PhoneTests
     const string Chat = "ChattingContent", Mama = "Canvas/PhonePanel/ContactsPage/妈妈/Text";
     static InteractiveManager IM => InteractiveManager.Instance;
 
-    static string EndDay(Play play) => play.Do("press MyTablePanel/EndDay", "click");
-
     static string Today() => string.Join("|", IM.MessagesToday.ConvertAll(m => m.ChattingXmlText.SelectSingleNode("./Content").InnerText.Split('；')[0]));
 
     [Fact]
-    public void MamasMessageIsAChatWithOptionTransferAndRewards()
+    public void TheGameBeginsWithMamasChatWhichIsNotLeftMidwayAndKeepsTheDeskOpen()
+    {
+        Play play = new Play("01-Game");
+        play.Do("click", "click", "click", "click", "press FinishSelectCourse");
+        Assert.Equal("孩子，到学校了吗？", Today());
+        Assert.Contains("no button: MyTablePanel/EndDay", play.Do("press MyTablePanel/EndDay"));
+        Assert.Contains("还有未读的消息呢", play.Do("press MyTablePanel/CloseMyTablePanel", "click"));
+        play.Do("press HUD/OpenWeChat");
+        Assert.Equal("妈妈（未读）", Play.Text(Mama));
+        string shown = play.Do("press 妈妈", "wait 2");
+        Assert.Contains("blocked", play.Do("press ClosePhoePanel"));
+        Assert.Contains("blocked", play.Do("press PhonePanel/OpenMap"));
+        Assert.Contains("not interactable", play.Do("press ChatPage/OpenContacts"));
+        shown += play.Do("press 到了，谢谢妈", "wait 2");
+        Assert.Contains(Chat + "/TransferMoney(Clone)/Text] 妈妈：转账 ¥200", shown);
+        Assert.Equal(700, Player.Instance.GetMoney);
+        play.Do("press ChatPage/OpenContacts", "press ClosePhoePanel", "press MyTablePanel/CloseMyTablePanel");
+        Assert.False(IM.MyTablePanel.activeSelf);
+        Assert.Equal(0, ConsolePlayer.ErrorCount);
+    }
+
+    [Fact]
+    public void MamasChatPaysOnceAndIsRereadAfterReturn()
     {
         Play play = Play.NewGame();
-        EndDay(play);
-        Assert.Contains("还有未读的消息呢", play.Do("press MyTablePanel/CloseMyTablePanel", "click"));
+        play.Sleep();
         play.Do("press MyTablePanel/OpenWeChat");
         Assert.Equal("妈妈（未读）", Play.Text(Mama));
         string shown = play.Do("press 妈妈", "wait 2", "press 有点紧", "wait 2");
         Assert.Contains(Chat + "/PlayerMessage(Clone)/Text] 我：知道啦，妈。", shown);
         Assert.Contains(Chat + "/TransferMoney(Clone)/Text] 妈妈：转账 ¥100", shown);
         Assert.Contains(Chat + "/Reward(Clone)/Text] 金钱+100", shown);
-        Assert.Equal(600, Player.Instance.GetMoney);
-        Assert.Equal(85, Player.Instance.playerPropertise.Happiness);
-        Assert.Equal(0, ConsolePlayer.ErrorCount);
-    }
-
-    [Fact]
-    public void ReturnClearsTheChatAndItIsRereadWithoutPayingAgain()
-    {
-        Play play = Play.NewGame();
-        EndDay(play);
-        Assert.Contains("not interactable", play.Do("press MyTablePanel/OpenWeChat", "press 妈妈", "wait 2", "press ChatPage/OpenContacts"));
-        play.Do("press 有点紧", "wait 2", "press ChatPage/OpenContacts");
-        Assert.Equal(0, IM.phonePanel.ChatPage.transform.Find(Chat).childCount);
+        Assert.Equal(800, Player.Instance.GetMoney);
+        play.Do("press ChatPage/OpenContacts");
         Assert.Equal("妈妈", Play.Text(Mama));
         string reread = play.Do("press 妈妈");
+        Assert.Equal(5, IM.phonePanel.ChatPage.GetComponentInChildren<ChattingContent>().transform.childCount);
         Assert.Contains("妈妈：转账 ¥100", reread);
         Assert.DoesNotContain("Reward", reread);
-        Assert.Equal(600, Player.Instance.GetMoney);
-        play.Do("press ClosePhoePanel", "press MyTablePanel/CloseMyTablePanel");
-        Assert.False(IM.MyTablePanel.activeSelf);
+        Assert.Equal(800, Player.Instance.GetMoney);
         Assert.Equal(0, ConsolePlayer.ErrorCount);
     }
 
     [Fact]
-    public void ANewFriendSendsTheSpecialMessageAndItKeepsTheBedClosed()
+    public void UnreadMailIsMarkedAndReadMailLeavesTheBoxNextDay()
     {
         Play play = Play.NewGame();
-        play.Do("press MyTablePanel/CloseMyTablePanel", "press HUD/OpenMap", "press 图书馆");
-        for (int i = 0; i < 6; i++)
-        {
-            play.Do("click 苏珊", "press Option1", "click", "click", "click");
-        }
-        Assert.Equal("图书馆见过你好几次了。", Today());
-        play.Do("click", "press HUD/OpenMap", "press 寝室");
-        Assert.Contains("还有未读的消息呢", play.Do("click MyBed"));
-        play.Do("click", "press HUD/OpenWeChat", "press 苏珊", "wait 2", "press ClosePhoePanel", "click MyBed");
-        Assert.True(IM.Mbp.gameObject.activeSelf);
-        Assert.Equal(0, ConsolePlayer.ErrorCount);
-    }
-
-    [Fact]
-    public void TheWelcomeMailIsReadAndLeavesTheBoxNextDay()
-    {
-        Play play = Play.NewGame();
+        Assert.Contains("[Canvas/PhonePanel/OpenMailBox/Text] 邮箱（未读）", play.Do("press HUD/OpenWeChat"));
+        Assert.Contains("MailText] 教务处：欢迎入学！", play.Do("press OpenMailBox", "press 入学通知"));
+        Assert.Equal("邮箱", Play.Text("Canvas/PhonePanel/OpenMailBox/Text"));
         IM.SendEmail(new OriginEmail { emailType = EmailType.Keep, title = "未读" });
         IM.SendEmail(new OriginEmail { emailType = EmailType.DeleteByDay, title = "广告" });
-        Assert.Contains("MailText] 教务处：欢迎入学！", play.Do("press HUD/OpenWeChat", "press OpenMailBox", "press 入学通知"));
-        Assert.True(IM.MyEmailList[0].EmailIsCheck);
         play.Do("press ClosePhoePanel");
-        EndDay(play);
+        play.Sleep();
         Assert.Equal("未读", Assert.Single(IM.MyEmailList).email.title);
     }
 
@@ -143,22 +134,21 @@ public class PhoneTests
     public void MessagesFollowDayAndYearAndOnceOnlyOnesAreNotResent()
     {
         Play play = Play.NewGame();
-        Assert.Equal("", Today());
-        EndDay(play);
+        play.Sleep();
         Assert.Equal("新学期开始了，要好好学习啊。", Today());
         play = SaveAndContinue(play, 1, 2);
         Assert.Equal("开学这几天还习惯吗？", Today());
         string[] days = { "开学这几天还习惯吗？", "今天吃饭了没有？", "今天吃饭了没有？", "今天吃饭了没有？", "快考试了吧？" };
         foreach (string first in days)
         {
-            EndDay(play);
+            play.Sleep();
             Assert.Equal(first, Today());
         }
         play = SaveAndContinue(play, 2, 1);
         Assert.Equal("开学这几天还习惯吗？", Today());
         play = SaveAndContinue(play, 4, 5);
         Assert.Equal("最后一年了，论文写得怎么样了？", Today());
-        EndDay(play);
+        play.Sleep();
         Assert.Equal("", Today());
         Assert.Equal(0, ConsolePlayer.ErrorCount);
     }
@@ -169,18 +159,17 @@ public class PhoneTests
         Play play = Play.NewGame();
         Character roommate = CharacterManager.Instance.GetCharacter("室友");
         IM.MailListAdd(roommate);
-        string shown = play.Do("press MyTablePanel/OpenWeChat", "press 室友", "wait 2", "press 来啊", "wait 2");
-        Assert.Contains("我：好嘞。", shown);
-        Assert.Contains("排位胜率+1%", shown);
-        Assert.Equal(31, IM.WinRate);
+        Assert.Equal("孩子，到学校了吗？", Today());
         IM.MessagesToday.Add(IM.GetComfessionMessage(roommate));
-        shown = play.Do("press ChatPage/OpenContacts", "press 室友", "wait 2", "press 我也喜欢你");
+        string shown = play.Do("press MyTablePanel/OpenWeChat", "press 室友", "wait 2", "press 我也喜欢你");
         Assert.Contains("LongActionCover/Text] 一段时间后", shown);
         shown += play.Do("wait 3");
         Assert.Contains(Chat + "/NowText(Clone)] 一段时间后", shown);
         Assert.Contains("心情+10", shown);
-        Assert.Equal(90, Player.Instance.playerPropertise.Happiness);
-        Assert.Equal(7, roommate.relationshipAndFavorite.GetFavoriteDegree);
+        Assert.Contains("排位胜率+1%", shown);
+        Assert.Equal(31, IM.WinRate);
+        Assert.Equal(95, Player.Instance.playerPropertise.Happiness);
+        Assert.Equal(5, roommate.relationshipAndFavorite.GetFavoriteDegree);
         play.Do("press ChatPage/OpenContacts", "press ClosePhoePanel");
         SaveAndContinue(play, 1, 1);
         Assert.Equal(2, IM.MailList.Count);

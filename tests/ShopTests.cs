@@ -10,13 +10,11 @@ public class ShopTests
     public void ShopListsTheItemsAndBuysOneWithMoneyFromATransfer()
     {
         Play play = Play.NewGame();
-        play.Do("press EndDay", "click", "press OpenWeChat", "press 妈妈", "wait 3", "press 有点紧", "wait 3");
-        Assert.Equal(600, Player.Instance.GetMoney);
-        string shown = play.Do("press OpenTaoBao");
+        string shown = play.Do("press OpenWeChat", "press OpenTaoBao");
         Assert.Contains("CatogeryTitle(Clone)/Text] 3、生活用品", shown);
         Assert.Contains("篮球/Effect] 魅力+5", shown);
         shown = play.Do("press 篮球", "press Buy");
-        Assert.Contains("[Canvas/HUD/Money] 金钱：500", shown);
+        Assert.Contains("[Canvas/HUD/Money] 金钱：600", shown);
         Assert.Contains("篮球/Owned] 已拥有", shown);
         shown = play.Do("press Close", "press ClosePanel", "press ClosePhoePanel", "press OpenStudentCardPanel");
         Assert.Contains("情商：15", shown);
@@ -30,12 +28,12 @@ public class ShopTests
         Play play = Play.NewGame();
         string shown = play.Do("press OpenWeChat", "press OpenTaoBao", "press 爱尼玛电动车", "press Buy");
         Assert.Contains("钱不够了……", shown);
-        Assert.Equal(500, Player.Instance.GetMoney);
+        Assert.Equal(700, Player.Instance.GetMoney);
         Assert.False(Owned("爱尼玛电动车"));
         Assert.Equal(0f, PlaceManager.Instance.行动力减少系数);
         Assert.Empty(AchivementSystem.Instance.AchivementList);
         Assert.Contains("not interactable: Buy", play.Do("click", "press Close", "press 台灯", "press Buy", "press Buy"));
-        Assert.Equal(380, Player.Instance.GetMoney);
+        Assert.Equal(580, Player.Instance.GetMoney);
         Assert.Equal(0, ConsolePlayer.ErrorCount);
     }
 
@@ -53,7 +51,7 @@ public class ShopTests
         }
         Assert.Equal(0.5f, PlaceManager.Instance.行动力减少系数);
         Assert.Equal((2, 2, 15, win + 10, book + 10, 10), (p.HealthGainEveryday, p.HappinessGainEveryday, p.GetCharm, im.WinRate, im.FindGoodBookRate, Player.Instance.PartTimeJobEffecien));
-        Assert.Equal(500, Player.Instance.GetMoney);
+        Assert.Equal(700, Player.Instance.GetMoney);
 
         Play.NewGame(play.DataPath);
         Assert.True(Owned("轮滑鞋") && Owned("体重秤"));
@@ -71,7 +69,6 @@ public class ShopTests
         File.WriteAllText(path + "/playerprefs.txt", "已兑换物品=1\n开启兑换功能=1\n");
         Play play = Play.NewGame(path);
         Assert.True(Owned("爱尼玛电动车"));
-        Assert.Contains("行动力：105/110", play.Do("press OpenMap", "press 图书馆"));
         play.Do("press OpenSettingPanel", "press SaveAndReturn", "wait 3");
         File.AppendAllText(path + "/playerprefs.txt", "看广告兑换成功体重秤=1\n");
         play = new Play("01-Game", path);

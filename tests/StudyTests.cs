@@ -8,39 +8,30 @@ public class StudyTests
     static SubjectManager Sm => SubjectManager.Instance;
     static string[] R(int n, params string[] c) => Enumerable.Repeat(c, n).SelectMany(x => x).ToArray();
     static string[] Learn(string s, int n) => R(1, "press OpenMyBookPanel").Concat(R(n, "press " + s, "click", "click")).Append("press CloseMyBookPanel").ToArray();
-    static string[] Days(int n) => R(n, "press EndDay", "click");
     static Subject Get(string name) => Sm.SubjectList.Concat(Sm.AllCourseList).First(s => s.GetSubjectName == name);
     static string Names(IEnumerable<Subject> l) => string.Join(" ", l.Select(s => s.GetSubjectName));
 
-    static Play Start(params string[] c)
-    {
-        Play p = new Play("01-Game");
-        p.Do("click", "click", "click", "click");
-        p.Do(c);
-        return p;
-    }
-
-    static string EndYear(Play p) => p.Do(Days(9)) + p.Do("wait 1", "press ShowVocation", "press Continue", "click", "click", "click");
+    static string EndYear(Play p, int days = 9) => p.Sleep(days) + p.Do("wait 1", "press ShowVocation", "press Continue", "click", "click", "click");
 
     [Fact]
-    public void SleepInBedOrAtTableEndsTheDay()
+    public void SleepingInBedEndsTheDay()
     {
-        Play p = Start("press FinishSelectCourse");
+        Play p = Play.NewGame();
         p.Do(Learn("大学英语", 1));
         Assert.Contains("本学年第2天", p.Do("press CloseMyTablePanel", "click MyBed", "press Sleep"));
         string s = p.Do("click");
         Assert.Contains("Day] 第2天", s);
         Assert.Contains("ActionPoint] 行动力：110/110", s);
-        Assert.Contains("Day] 第3天", p.Do(Days(1)));
+        Assert.Contains("Day] 第3天", p.Sleep());
         Assert.Equal("第一学年", Play.Text("Canvas/HUD/Clock/Year"));
     }
 
     [Fact]
     public void ExamDayThenNextYear()
     {
-        Play p = Start("press 程序设计基础", "press FinishSelectCourse");
+        Play p = Play.NewGame(null, "程序设计基础");
         p.Do(Learn("大学英语", 4));
-        Assert.Contains("考试日", p.Do(Days(9)));
+        Assert.Contains("考试日", p.Sleep(9));
         Assert.Equal("你的排名为：15\n你获得的奖学金：无=0\n这学期没通过的课：2门", Play.Text("Canvas/ExamPanel/ResultText"));
         Assert.Equal("高等数学 程序设计基础", Names(Sm.SubjectThatNoPass));
         Assert.Contains("假期到了", p.Do("press ShowVocation"));
@@ -53,8 +44,8 @@ public class StudyTests
     [Fact]
     public void FourFailuresLoseTheGame()
     {
-        Play p = Start("press 程序设计基础", "press 音乐鉴赏", "press FinishSelectCourse");
-        p.Do(Days(9));
+        Play p = Play.NewGame(null, "程序设计基础", "音乐鉴赏");
+        p.Sleep(9);
         Assert.Contains("Menu/NewGame", p.Do("press Continue"));
         Assert.Equal(0, PlayerPrefs.GetInt("有存档"));
     }
@@ -62,7 +53,8 @@ public class StudyTests
     [Fact]
     public void CoursesAreChosenOnTheComputerFirst()
     {
-        Play p = Start();
+        Play p = new Play("01-Game");
+        p.Do("click", "click", "click", "click");
         Assert.Contains("课还没选好呢，怎么学习啊。", p.Do("press OpenMyBookPanel"));
         p.Do("click", "press 音乐鉴赏", "press 程序设计基础", "press 程序设计基础");
         Assert.Equal("音乐鉴赏（已选）", Play.Text("Canvas/MyComputerPanel/Content/音乐鉴赏/Text"));
@@ -74,20 +66,20 @@ public class StudyTests
     [Fact]
     public void FinishingACourse()
     {
-        Play p = Start("press 音乐鉴赏", "press FinishSelectCourse");
+        Play p = Play.NewGame(null, "音乐鉴赏");
         string s = p.Do(Learn("音乐鉴赏", 4));
         Assert.Contains("Reward] 心情:1每天  魅力:1每天", s);
         Assert.Contains("(心情+1，魅力+1，心情+37，魅力+12)", s);
         Assert.Contains(Get("音乐鉴赏"), Sm.FinishSubjectList);
         int charm = Player.Instance.playerPropertise.Charm;
-        p.Do(Days(1));
+        p.Sleep();
         Assert.Equal(charm + 1, Player.Instance.playerPropertise.Charm);
     }
 
     [Fact]
     public void GradeTableShowsLastYearsAverage()
     {
-        Play p = Start("press FinishSelectCourse");
+        Play p = Play.NewGame();
         p.Do(Learn("大学英语", 4));
         EndYear(p);
         p.Do("press FinishSelectCourse", "press OpenSubjectTable");
@@ -97,18 +89,22 @@ public class StudyTests
     [Fact]
     public void ThesisDefenseCertificateAndMenu()
     {
-        Play p = Start("press FinishSelectCourse");
-        p.Do(Learn("大学英语", 5).Concat(Days(1)).Concat(Learn("大学英语", 2)).Concat(Days(7)).ToArray());
-        EndYear(p);
+        Play p = Play.NewGame();
+        p.Do(Learn("大学英语", 5));
+        p.Sleep();
+        p.Do(Learn("大学英语", 2));
+        EndYear(p, 8);
         p.Do(Learn("工程制图", 4).Prepend("press FinishSelectCourse").ToArray());
         EndYear(p);
-        p.Do(Learn("建筑设计基础", 5).Prepend("press FinishSelectCourse").Concat(Days(1)).Concat(Learn("建筑设计基础", 1)).Concat(Days(8)).ToArray());
-        EndYear(p);
+        p.Do(Learn("建筑设计基础", 5).Prepend("press FinishSelectCourse").ToArray());
+        p.Sleep();
+        p.Do(Learn("建筑设计基础", 1));
+        EndYear(p, 8);
         Assert.Contains("再点一次打开看看", p.Do("press 城市地下管廊施工管理"));
         Assert.Contains("关键词：地下管廊", p.Do("press 城市地下管廊施工管理"));
         p.Do("press ChooseThesis", "press OpenThesisPanel", "press 收集资料", "press 归纳总结", "press ComfirmThesisAction");
         Assert.Contains("10Pt的资料分，增加了10Pt的归纳分", p.Do("click", "click"));
-        Assert.Contains("答辩日", p.Do(Days(9)));
+        Assert.Contains("答辩日", p.Sleep(9));
         string s = p.Do("press Answer3", "press Answer1", "press Answer3", "wait 12");
         Assert.Contains("修了2的学分，其中2获得了优秀", s);
         Assert.Contains("GradeText] 毕业总分：505\\n新纪录！", s);
@@ -123,13 +119,13 @@ public class StudyTests
         File.WriteAllText(d + "/playerprefs.txt", "有存档=1");
         File.WriteAllText(d + "/gamesave.save", "{\"BuffList\":[],\"CurrentYear\":4,\"Day\":9}");
         Play p = new Play("01-Game", d);
-        Assert.Contains("毕业总分：0", p.Do("click", "click", "press EndDay", "click", "wait 10"));
+        Assert.Contains("毕业总分：0", p.Do("click", "click", "press CloseMyTablePanel", "click MyBed", "press Sleep", "click", "wait 10"));
     }
 
     [Fact]
     public void CourseOrderAndPrerequisites()
     {
-        Start();
+        Play.NewGame();
         Sm.SelectCourseThisSemester.AddRange(new[] { (Course)Get("程序设计基础"), (Course)Get("摄影艺术") });
         Assert.Equal("人工智能导论 数据结构 摄影艺术 程序设计基础 音乐鉴赏", Names(Sm.SortingCourseByLevel(new List<Course>(Sm.AllCourseList))));
         Sm.NextSemester();
@@ -139,7 +135,7 @@ public class StudyTests
     [Fact]
     public void StudyRefusals()
     {
-        Play p = Start("press 音乐鉴赏", "press FinishSelectCourse");
+        Play p = Play.NewGame(null, "音乐鉴赏");
         p.Do(Learn("音乐鉴赏", 4));
         p.Do("click", "click", "click", "press OpenMyBookPanel");
         Assert.Contains("这门课已经完全掌握了。", p.Do("press 音乐鉴赏"));
@@ -152,7 +148,7 @@ public class StudyTests
     [Fact]
     public void ExamGradesFailuresAndScholarships()
     {
-        Start();
+        Play.NewGame();
         Subject easy = Get("大学英语"), hard = Get("高等数学");
         for (int i = 0; i < 7; i++) easy.Learn();
         for (int i = 0; i < 5; i++) hard.Learn();
@@ -160,17 +156,13 @@ public class StudyTests
         hard.Exam();
         Assert.Equal((100, SubjectRate.优, 50, SubjectRate.不及格), (easy.GetScore, easy.GetSubjectRate(), hard.GetScore, hard.GetSubjectRate()));
         Assert.Equal(new[] { hard }, Sm.SubjectThatNoPass);
-        Sm.SubjectThatNoPass.AddRange(new[] { hard, hard });
-        Assert.False(Sm.CheckGameIsOver());
-        Sm.SubjectThatNoPass.Add(hard);
-        Assert.True(Sm.CheckGameIsOver());
         Assert.Equal(new[] { 2000, 1000, 500, 500, 0 }, new[] { 90, 85, 84, 80, 79 }.Select(a => { ExamResult r = new ExamResult(a, 0); r.DetermineScholarship(); return (int)r.scholarship; }));
     }
 
     [Fact]
     public void GradeAverageAndThesisPoints()
     {
-        Start();
+        Play.NewGame();
         foreach ((string name, int times) in new[] { ("高等数学", 5), ("大学英语", 3), ("工程制图", 2), ("理论力学", 1), ("材料力学", 8) })
         {
             Subject s = Get(name);

@@ -48,8 +48,8 @@ public class WorldTests
         play.Do(meal);
         Assert.DoesNotContain("成为了好友", play.Do(meal));
         Assert.Contains("[Canvas/CharacterWord/Content] 和室友成为了好友！", play.Do(meal));
-        Assert.Equal(350, Player.Instance.GetMoney);
-        Assert.Contains("[Canvas/PhonePanel/ContactsPage/室友/Text] 室友（未读）", play.Do("click", "press OpenWeChat"));
+        Assert.Equal(550, Player.Instance.GetMoney);
+        Assert.Contains("[Canvas/PhonePanel/ContactsPage/室友/Text] 室友", play.Do("click", "press OpenWeChat"));
         Assert.Equal(0, ConsolePlayer.ErrorCount);
     }
 
@@ -110,7 +110,7 @@ public class WorldTests
     public void AnActivityIsRefusedWithoutMoneyOrActionPoints()
     {
         Play play = Play.NewGame();
-        Player.Instance.TrySpendMoney(460);
+        Player.Instance.TrySpendMoney(660);
         play.Do("press CloseMyTablePanel", "click 室友");
         Assert.Contains("钱不够了……", play.Do("press Option2"));
         Timer.Instance.ActionPointComsume(100);
@@ -142,9 +142,8 @@ public class WorldTests
         void Sleep(int days)
         {
             Go("寝室");
-            play.Do("click MyTable");
-            for (int i = 0; i < days; i++) play.Do("press EndDay", "click", "click");
-            InteractiveManager.Instance.MessagesToday.ForEach(m => m.ChatMessageIsCheck = true);
+            play.Sleep(days);
+            play.ReadChats();
             play.Do("press CloseMyTablePanel");
         }
         play.Do("press CloseMyTablePanel");

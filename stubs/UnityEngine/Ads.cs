@@ -5,10 +5,7 @@ using UnityEngine;
 
 namespace AdUnion
 {
-    public class OnAuInitListenerProxy
-    {
-        public OnAuInitListenerProxy() { }
-    }
+    public class OnAuInitListenerProxy { }
 
     public class AdUnionContext
     {

@@ -32,7 +32,6 @@ namespace UnityEngine
             Together.TGSDK.Reset();
             Input.Reset();
             Random.Reset();
-            SceneManager.Reset();
             EventSystem._current = new EventSystem();
             EventSystem.pointerOverUI = false;
         }

@@ -104,27 +104,12 @@ namespace UnityEngine
         }
         static readonly JsonSerializerOptions compact = Make(false);
 
-        // Unity serializes public fields (not properties), skips [NonSerialized], and adds private [SerializeField] fields.
+        // Unity serializes public fields, not properties.
         static void OnlyFields(JsonTypeInfo info)
         {
             if (info.Kind != JsonTypeInfoKind.Object) return;
             for (int i = info.Properties.Count - 1; i >= 0; i--)
-            {
-                ICustomAttributeProvider m = info.Properties[i].AttributeProvider;
-                if (m is PropertyInfo || (m is FieldInfo f && f.IsDefined(typeof(NonSerializedAttribute), false))) info.Properties.RemoveAt(i);
-            }
-            for (Type t = info.Type; t != null && t != typeof(object); t = t.BaseType)
-            {
-                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                {
-                    if (f.GetCustomAttribute<SerializeField>() == null) continue;
-                    JsonPropertyInfo p = info.CreateJsonPropertyInfo(f.FieldType, f.Name);
-                    FieldInfo field = f;
-                    p.Get = o => field.GetValue(o);
-                    p.Set = (o, v) => field.SetValue(o, v);
-                    info.Properties.Add(p);
-                }
-            }
+                if (info.Properties[i].AttributeProvider is PropertyInfo) info.Properties.RemoveAt(i);
         }
 
         public static string ToJson(object obj)

@@ -22,10 +22,7 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
-    public sealed class WaitForEndOfFrame
-    {
-        public WaitForEndOfFrame() { }
-    }
+    public sealed class WaitForEndOfFrame { }
 
     public class AsyncOperation
     {

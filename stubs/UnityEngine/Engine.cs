@@ -1,5 +1,6 @@
 // Stand-in for the Unity player loop (internal): object registry and hierarchy order, lifecycle messages found by
-// reflection (Awake/OnEnable/Start/Update/OnDisable/OnDestroy), coroutines, Invoke, Destroy, Instantiate, SendMessage.
+// reflection (Awake/OnEnable/Start/Update/OnDisable), coroutines, Invoke, Destroy, Instantiate (GameObjects and
+// components), SendMessage.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -11,7 +12,7 @@ namespace UnityEngine
 {
     internal sealed class LifeMethods
     {
-        public MethodInfo Awake, OnEnable, Start, Update, OnDisable, OnDestroy;
+        public MethodInfo Awake, OnEnable, Start, Update, OnDisable;
         public bool Any;
     }
 
@@ -145,9 +146,8 @@ namespace UnityEngine
                 Start = FindMethod(type, "Start"),
                 Update = FindMethod(type, "Update"),
                 OnDisable = FindMethod(type, "OnDisable"),
-                OnDestroy = FindMethod(type, "OnDestroy"),
             };
-            m.Any = m.Awake != null || m.OnEnable != null || m.Start != null || m.Update != null || m.OnDisable != null || m.OnDestroy != null;
+            m.Any = m.Awake != null || m.OnEnable != null || m.Start != null || m.Update != null || m.OnDisable != null;
             lifeCache[type] = m;
             return m;
         }
@@ -232,11 +232,6 @@ namespace UnityEngine
                     }
                 }
             }
-        }
-        public static void EnabledChanged(Behaviour b)
-        {
-            if (b.destroyed || b.go is null || !b.go.activeInHierarchy) return;
-            if (b._enabled) Activate(b); else Deactivate(b);
         }
 
         // ---- frame ----
@@ -400,11 +395,6 @@ namespace UnityEngine
         static void DestroyComponent(Component c)
         {
             Deactivate(c);
-            if (states.TryGetValue(c, out LifeState s) && s.awoken)
-            {
-                MethodInfo od = Life(c.GetType()).OnDestroy;
-                if (od != null) Call(c, od);
-            }
             c.destroyed = true;
             states.Remove(c);
             if (c is MonoBehaviour mb) { StopAllCoroutines(mb); CancelInvoke(mb); }
@@ -430,13 +420,7 @@ namespace UnityEngine
         public static Object Instantiate(Object original, Transform parent)
         {
             if (original is null || original.destroyed) throw new ArgumentException("The Object you want to instantiate is null.");
-            GameObject src = original as GameObject ?? (original as Component)?.go;
-            if (src is null)
-            {
-                Object o = original.CloneShallow();
-                o.destroyed = false;
-                return o;
-            }
+            GameObject src = original as GameObject ?? ((Component)original).go;
             Dictionary<object, object> map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
             GameObject copy = CopyStructure(src, map);
             copy.name = src.name + "(Clone)";

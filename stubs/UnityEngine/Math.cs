@@ -1,6 +1,5 @@
 // Stand-in for Unity's math types: UnityEngine.Vector2, Vector3, Color, Mathf and Random.
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -10,7 +9,7 @@ namespace UnityEngine
         public Vector2(float x, float y) { this.x = x; this.y = y; }
     }
 
-    public struct Vector3 : IEquatable<Vector3>
+    public struct Vector3
     {
         public float x, y, z;
         public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
@@ -21,8 +20,6 @@ namespace UnityEngine
         public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
         public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
         public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
-        public static bool operator ==(Vector3 a, Vector3 b) { return a.x == b.x && a.y == b.y && a.z == b.z; }
-        public static bool operator !=(Vector3 a, Vector3 b) { return !(a == b); }
 
         public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDistanceDelta)
         {
@@ -31,13 +28,7 @@ namespace UnityEngine
             if (dist <= maxDistanceDelta || dist == 0f) return target;
             return current + d * (maxDistanceDelta / dist);
         }
-        public bool Equals(Vector3 other) { return this == other; }
-        public override bool Equals(object obj) { return obj is Vector3 v && this == v; }
-        public override int GetHashCode() { return HashCode.Combine(x, y, z); }
-        public override string ToString()
-        {
-            return string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2}, {2:F2})", x, y, z);
-        }
+        public bool Equals(Vector3 other) { return x == other.x && y == other.y && z == other.z; }
     }
 
     public struct Color
@@ -57,8 +48,10 @@ namespace UnityEngine
 
     public static class Random
     {
-        internal static System.Random rng = new System.Random(1);
-        internal static void Reset() { rng = new System.Random(1); }
+        internal static System.Random rng = new System.Random();
+        internal static void Reset() { rng = new System.Random(); }
+
+        public static void InitState(int seed) { rng = new System.Random(seed); }
 
         public static int Range(int minInclusive, int maxExclusive)
         {

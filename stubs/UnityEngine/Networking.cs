@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.Net;
 using System.Net.Http;
 using System.Net.Http.Headers;
-using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
@@ -52,10 +51,6 @@ namespace UnityEngine
                     }
                 }
                 catch (TaskCanceledException) { job.networkError = "Request timeout"; }
-                catch (HttpRequestException e) when (e.InnerException is SocketException se && se.SocketErrorCode == SocketError.HostNotFound)
-                {
-                    job.networkError = "Cannot resolve destination host";
-                }
                 catch (HttpRequestException) { job.networkError = "Cannot connect to destination host"; }
                 catch (Exception e) { job.networkError = e.Message; }
                 finally
@@ -71,7 +66,6 @@ namespace UnityEngine
     public class WWWForm
     {
         readonly List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
-        public WWWForm() { }
         public void AddField(string fieldName, string value) { fields.Add(new KeyValuePair<string, string>(fieldName, value)); }
         public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
         internal byte[] data
@@ -117,10 +111,7 @@ namespace UnityEngine.Networking
         public string text { get { return _text; } }
     }
 
-    public sealed class DownloadHandlerBuffer : DownloadHandler
-    {
-        public DownloadHandlerBuffer() { }
-    }
+    public sealed class DownloadHandlerBuffer : DownloadHandler { }
 
     public class UnityWebRequestAsyncOperation : AsyncOperation
     {

@@ -45,8 +45,6 @@ namespace UnityEngine
         {
             return (T)Engine.Instantiate(original, parent);
         }
-
-        internal Object CloneShallow() { return (Object)MemberwiseClone(); }
     }
 
     public class Component : Object
@@ -65,16 +63,7 @@ namespace UnityEngine
     public class Behaviour : Component
     {
         internal bool _enabled = true;
-        public bool enabled
-        {
-            get { return _enabled; }
-            set
-            {
-                if (_enabled == value) return;
-                _enabled = value;
-                Engine.EnabledChanged(this);
-            }
-        }
+        public bool enabled { get { return _enabled; } set { _enabled = value; } }
     }
 
     public class MonoBehaviour : Behaviour
@@ -136,15 +125,15 @@ namespace UnityEngine
         }
         public T GetComponentInChildren<T>()
         {
-            T[] all = GetComponentsInChildren<T>(false);
+            T[] all = GetComponentsInChildren<T>();
             return all.Length > 0 ? all[0] : default(T);
         }
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
+        public T[] GetComponentsInChildren<T>()
         {
             List<T> list = new List<T>();
             foreach (GameObject g in Engine.Subtree(this))
             {
-                if (!includeInactive && !g.activeInHierarchy) continue;
+                if (!g.activeInHierarchy) continue;
                 foreach (Component c in g.components) if (c is T t && !c.destroyed) list.Add(t);
             }
             return list.ToArray();
@@ -187,19 +176,6 @@ namespace UnityEngine
                 if (parent is null) Engine.roots.Add(go); else parent.children.Add(this);
                 Engine.Dirty();
             });
-        }
-
-        public Transform Find(string name)
-        {
-            Transform cur = this;
-            foreach (string part in name.Split('/'))
-            {
-                Transform next = null;
-                foreach (Transform c in cur.children) if (c.go.name == part && !c.destroyed) { next = c; break; }
-                if (next is null) return null;
-                cur = next;
-            }
-            return cur;
         }
     }
 

@@ -8,9 +8,6 @@ namespace UnityEngine.SceneManagement
     public static class SceneManager
     {
         static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>();
-        static string active = "";
-
-        internal static void Reset() { active = ""; }
 
         public static void RegisterScene(string name, Action build) { builders[name] = build; }
 
@@ -22,7 +19,6 @@ namespace UnityEngine.SceneManagement
                 return;
             }
             Engine.DestroyAllNow();
-            active = sceneName;
             try { build(); }
             catch (Exception e) { Engine.Report(e); }
         }

@@ -190,6 +190,5 @@ namespace UnityEngine
     public class RectOffset
     {
         public int top, bottom;
-        public RectOffset() { }
     }
 }
