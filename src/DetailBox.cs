@@ -48,12 +48,6 @@ public class DetailBox : MonoBehaviour
         SetDetail();
     }
 
-    public void WatchAds()
-    {
-        SoundManager.Instance.PlayGameClickSound();
-        GameManager.Instance.ShowGetGoodsVideo();
-    }
-
     //看完广告得到这个商品；轮滑鞋和体重秤记下来，以后的游戏也有（InteractiveManager.CheckGift）
     public void GetCommodyByAds()
     {

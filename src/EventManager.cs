@@ -57,6 +57,7 @@ public class EventManager : MonoBehaviour
                 CurrentActiveEventList.Add(info);
             }
         }
+        Timer.Instance.clock.DayEvent.text = string.Join("、", CurrentActiveEventList.ConvertAll(info => info.EventName));
     }
 
     //某地点今天发生的事件

@@ -133,7 +133,7 @@ public class LoadGame : MonoBehaviour
         }
         else
         {
-            StartCoroutine(blakCover.GetComponent<UIAnimation>().FadeOut(0.5f));
+            StartCoroutine(SetMenu());
         }
     }
     IEnumerator DoShowSplash()
@@ -141,7 +141,7 @@ public class LoadGame : MonoBehaviour
         yield return StartCoroutine(SplashFor4399.FadeIn(0.6f));
         yield return new WaitForSeconds(0.3f);
         yield return StartCoroutine(SplashFor4399.FadeOut(0.6f));
-        StartCoroutine(blakCover.GetComponent<UIAnimation>().FadeOut(0.5f));
+        StartCoroutine(SetMenu());
     }
 
     AndroidJavaClass jc;

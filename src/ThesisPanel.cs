@@ -32,6 +32,8 @@ public class ThesisPanel : MonoBehaviour
         if (!Timer.Instance.IsActionPointEnough(ActionList.Count * ThesisActionPoint))
         {
             DialogueManager.Instance.SayMyWord("行动力不够做这么多事了……");
+            ActionList.Clear();
+            ActionListText.text = string.Empty;
             return;
         }
         Timer.Instance.ActionPointComsume(ActionList.Count * ThesisActionPoint);

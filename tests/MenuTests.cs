@@ -159,15 +159,18 @@ public class MenuTests : IDisposable
     static float SplashAlpha() => ((UIAnimation)typeof(LoadGame).GetField("SplashFor4399", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Find<LoadGame>())).GetComponent<CanvasGroup>().alpha;
 
     [Fact]
-    public void Channel4399SplashOnceSdksAndLabel()
+    public void Channel4399SplashOnceSdksGrowthAndLabel()
     {
         LoadGame.packageFor = PackageFor.For4399;
         GlobalMemery.IsShowSplash = false;
-        Play play = Open("00-Menu");
+        Play play = Open("00-Menu", "完成一局游戏=1\nPipiCharacterLevel=3\n");
         Assert.Contains("ad: AdUnion init", play.All);
         Assert.Contains("android: GetInstance.initSDK(currentActivity)", play.All);
         Assert.Equal(0f, SplashAlpha());
-        Assert.Contains("android: purchase box shown, not paid", play.Do("wait 1", "press Test2"));
+        Assert.Contains("[Canvas/CharacterUpGradePanel/Text] 皮皮长大了一岁！", play.Do("wait 1"));
+        Assert.Equal(4, PlayerPrefs.GetInt("PipiCharacterLevel"));
+        Assert.Contains("blocked", play.Do("press Test2"));
+        Assert.Contains("android: purchase box shown, not paid", play.Do("press CharacterUpGradePanel", "press Test2"));
         Assert.Contains("[Canvas/HUD/4399] 4399版", play.Do("press NewGame", "wait 3"));
         Open("00-Menu");
         Assert.Equal(1f, SplashAlpha());

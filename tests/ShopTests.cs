@@ -47,7 +47,7 @@ public class ShopTests
         int win = im.WinRate, book = im.FindGoodBookRate;
         foreach (string item in new[] { "爱尼玛电动车", "轮滑鞋", "篮球", "体重秤", "台灯", "电竞耳机", "西装" })
         {
-            Assert.Contains(item + "/Owned] 已拥有", play.Do("press " + item, "press DetailBox/Box/WatchAds", "press Close"));
+            Assert.Contains(item + "/Owned] 已拥有", play.Do("press " + item, "press OpenAdsPanel", "press AdsBox/WatchAds", "press CloseAdsPanel", "press Close"));
         }
         Assert.Equal(0.5f, PlaceManager.Instance.行动力减少系数);
         Assert.Equal((2, 2, 15, win + 10, book + 10, 10), (p.HealthGainEveryday, p.HappinessGainEveryday, p.GetCharm, im.WinRate, im.FindGoodBookRate, Player.Instance.PartTimeJobEffecien));
@@ -106,11 +106,11 @@ public class ShopTests
         {
             Play play = Play.NewGame();
             Assert.True(GameObject.Find("Canvas/HUD/4399").activeInHierarchy);
-            string shown = play.Do("press OpenWeChat", "press OpenTaoBao", "press 轮滑鞋", "press DetailBox/Box/WatchAds");
+            string shown = play.Do("press OpenWeChat", "press OpenTaoBao", "press 轮滑鞋", "press OpenAdsPanel", "press AdsBox/WatchAds");
             Assert.Contains("ad: AdUnion video", shown);
             Assert.True(Owned("轮滑鞋"));
             Assert.Equal(1, PlayerPrefs.GetInt("看广告兑换成功轮滑鞋"));
-            play.Do("press Close", "press ClosePanel", "press ClosePhoePanel", "press OpenActionAdsPanel", "press WatchAds");
+            play.Do("press CloseAdsPanel", "press Close", "press ClosePanel", "press ClosePhoePanel", "press OpenActionAdsPanel", "press WatchAds");
             Assert.Equal(2, GameManager.Instance.AdsHasShow);
             play = new Play("00-Menu", play.DataPath);
             Assert.Contains("购物狂", play.Do("wait 5", "press OpenAchivementPanel"));

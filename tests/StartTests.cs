@@ -14,6 +14,15 @@ public class StartTests
     }
 
     [Fact]
+    public void EachRunDrawsItsOwnNumbers()
+    {
+        new Play("01-Game", seed: null);
+        int first = UnityEngine.Random.Range(0, int.MaxValue);
+        new Play("01-Game", seed: null);
+        Assert.NotEqual(first, UnityEngine.Random.Range(0, int.MaxValue));
+    }
+
+    [Fact]
     public void MenuShowsTheUpdatePromptAndBlocksNewGame()
     {
         Play play = new Play("00-Menu");

@@ -133,6 +133,17 @@ public class StudyTests
     }
 
     [Fact]
+    public void ARefusedThesisDayIsDroppedSoADayThatFitsCanBeQueued()
+    {
+        Play p = Play.NewGame();
+        Sm.selectedThesis = new SelectedThesis(Sm.ThesisList[0]);
+        p.Do(R(6, "press 收集资料").Prepend("press OpenThesisPanel").ToArray());
+        Assert.Contains("行动力不够做这么多事了……", p.Do("press ComfirmThesisAction", "click"));
+        p.Do("press 收集资料", "press ComfirmThesisAction");
+        Assert.Equal(90, Timer.Instance.GetActionPoint);
+    }
+
+    [Fact]
     public void StudyRefusals()
     {
         Play p = Play.NewGame(null, "音乐鉴赏");

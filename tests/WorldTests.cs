@@ -146,6 +146,7 @@ public class WorldTests
             play.ReadChats();
             play.Do("press CloseMyTablePanel");
         }
+        Assert.Equal("社团招新", Play.Text("Canvas/HUD/Clock/DayEvent"));
         play.Do("press CloseMyTablePanel");
         Go("操场");
         Assert.True(Shown("跑道") && Shown("篮球赛"));
@@ -160,6 +161,7 @@ public class WorldTests
         Sleep(1);
         Go("图书馆");
         Assert.Equal(5, Timer.Instance.GetDay);
+        Assert.Equal("图书馆闭馆", Play.Text("Canvas/HUD/Clock/DayEvent"));
         Assert.True(Shown("苏珊"));
         Assert.False(Shown("借阅记录"));
         Assert.Equal(0, ConsolePlayer.ErrorCount);
