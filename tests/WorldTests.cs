@@ -34,7 +34,7 @@ public class WorldTests
         Assert.Contains("[Canvas/CharacterWord/Content] (好感度+5)", shown);
         Assert.Equal(100, AP);
         play.Do("click");
-        Assert.Equal(new Vector3(0, -1000, 0), GameObject.Find("OptionBox").transform.localPosition);
+        Assert.True(new Vector3(0, -1000, 0).Equals(GameObject.Find("OptionBox").transform.localPosition));
         Assert.Contains("not interactable", play.Do("press Option1"));
         Assert.Equal(0, ConsolePlayer.ErrorCount);
     }
