@@ -29,18 +29,19 @@ public class ThesisPanel : MonoBehaviour
             DialogueManager.Instance.SayMyWord("还没有选论文呢。");
             return;
         }
+        //做不完也清空，好重新排今天的工作
         if (!Timer.Instance.IsActionPointEnough(ActionList.Count * ThesisActionPoint))
         {
             DialogueManager.Instance.SayMyWord("行动力不够做这么多事了……");
-            ActionList.Clear();
-            ActionListText.text = string.Empty;
-            return;
         }
-        Timer.Instance.ActionPointComsume(ActionList.Count * ThesisActionPoint);
-        SubjectManager.Instance.DoThesisAction(ActionList);
-        DialogueManager.Instance.SayMyWordAndShowGain("今天的论文工作做完了。");
+        else
+        {
+            Timer.Instance.ActionPointComsume(ActionList.Count * ThesisActionPoint);
+            SubjectManager.Instance.DoThesisAction(ActionList);
+            DialogueManager.Instance.SayMyWordAndShowGain("今天的论文工作做完了。");
+            InteractiveManager.Instance.CloseThesisPanel();
+        }
         ActionList.Clear();
         ActionListText.text = string.Empty;
-        InteractiveManager.Instance.CloseThesisPanel();
     }
 }

@@ -14,7 +14,7 @@ public sealed class Play
     public readonly ConsolePlayer Player;
     public readonly string DataPath;
 
-    /// <summary>Draws come from the clock as in the engine; a run that needs fixed draws gives a seed.</summary>
+    /// <summary>A run draws from seed 1, so its numbers are fixed; seed: null draws from the clock as the engine does.</summary>
     public Play(string scene, string dataPath = null, int? seed = 1)
     {
         DataPath = dataPath ?? Directory.CreateTempSubdirectory("game").FullName;
