@@ -48,10 +48,11 @@ public class DetailBox : MonoBehaviour
         SetDetail();
     }
 
-    //看完广告得到这个商品；轮滑鞋和体重秤记下来，以后的游戏也有（InteractiveManager.CheckGift）
+    //看完广告得到这个商品，广告面板随之关闭（一件商品只能看一次广告得到）；轮滑鞋和体重秤记下来，以后的游戏也有（InteractiveManager.CheckGift）
     public void GetCommodyByAds()
     {
         commodity.GetThis();
+        InteractiveManager.Instance.CloseAdsPanel();
         if (commodity.CommodityName == "轮滑鞋" || commodity.CommodityName == "体重秤")
         {
             PlayerPrefs.SetInt("看广告兑换成功" + commodity.CommodityName, 1);

@@ -65,6 +65,7 @@ public class MenuTests : IDisposable
         Play play = Play.NewGame(null, "音乐鉴赏");
         play.Sleep();
         play.Do("press OpenWeChat", "press OpenTaoBao", "press 篮球", "press Buy", "press Box/Close", "press ClosePanel", "press OpenKuaibao", "press 玩moba", "click", "click", "click", "press ClosePhoePanel");
+        play.ReadChats();
         Character roommate = CharacterManager.Instance.GetCharacter("室友");
         roommate.relationshipAndFavorite.FavoriteDegree = 30;
         InteractiveManager.Instance.MailListAdd(roommate);
@@ -72,7 +73,7 @@ public class MenuTests : IDisposable
         GameManager.Instance.CurrentSchoolYear = SchoolYear.第二学年;
         SubjectManager.Instance.selectedThesis = new SelectedThesis(SubjectManager.Instance.ThesisList[0]);
         string properties = JsonUtility.ToJson(Player.Instance.playerPropertise);
-        Assert.Contains("[Canvas/Menu/Continue/Text] 继续游戏", play.Do("press OpenSettingPanel", "press SaveAndReturn", "wait 1"));
+        Assert.Contains("[Canvas/Menu/Continue/Text] 继续游戏", play.Do("press CloseMyTablePanel", "press OpenSettingPanel", "press SaveAndReturn", "wait 1"));
         Find<LoadGame>().Continue();
         Assert.Contains("好像做了一个梦", play.Do("wait 3"));
         Play again = new Play("01-Game", play.DataPath);
@@ -179,7 +180,7 @@ public class MenuTests : IDisposable
     [Fact]
     public void AndroidTestButtonsPrintAndBuyNothing()
     {
-        string shown = Play.NewGame(null, "音乐鉴赏").Do("press OpenSettingPanel", "press Test1", "press Test2", "press Test3", "press Test4", "press Test5", "press Toast", "press Check");
+        string shown = Play.NewGame(null, "音乐鉴赏").Do("press CloseMyTablePanel", "press OpenSettingPanel", "press Test1", "press Test2", "press Test3", "press Test4", "press Test5", "press Toast", "press Check");
         Assert.All(new[] { "initSDK(", "ShowBuyBox(", "showSDKVersion(", "StaticTest(", "MakeToast(", "IsSuccess(" }, c => Assert.Contains(c, shown));
         Assert.Equal(700, Player.Instance.GetMoney);
     }
@@ -188,7 +189,7 @@ public class MenuTests : IDisposable
     public void StudentCardShowsThePlayer()
     {
         Play play = Play.NewGame(null, "音乐鉴赏");
-        string shown = play.Do("press OpenStudentCardPanel");
+        string shown = play.Do("press CloseMyTablePanel", "press OpenStudentCardPanel");
         Assert.Contains("[Canvas/StudentCard/Money] 金钱：700", shown);
         Assert.Contains("[Canvas/StudentCard/Propertise] 智商：10  情商：10  意志力：10  幸运：10", shown);
         play.Do("press CloseStudentCardPanel");

@@ -18,7 +18,7 @@ public class PhoneTests
         Assert.Equal("孩子，到学校了吗？", Today());
         Assert.Contains("no button: MyTablePanel/EndDay", play.Do("press MyTablePanel/EndDay"));
         Assert.Contains("还有未读的消息呢", play.Do("press MyTablePanel/CloseMyTablePanel", "click"));
-        play.Do("press HUD/OpenWeChat");
+        play.Do("press OpenWeChat");
         Assert.Equal("妈妈（未读）", Play.Text(Mama));
         string shown = play.Do("press 妈妈", "wait 2");
         Assert.Contains("blocked", play.Do("press ClosePhoePanel"));
@@ -58,7 +58,7 @@ public class PhoneTests
     public void UnreadMailIsMarkedAndReadMailLeavesTheBoxNextDay()
     {
         Play play = Play.NewGame();
-        Assert.Contains("[Canvas/PhonePanel/OpenMailBox/Text] 邮箱（未读）", play.Do("press HUD/OpenWeChat"));
+        Assert.Contains("[Canvas/PhonePanel/OpenMailBox/Text] 邮箱（未读）", play.Do("press OpenWeChat"));
         Assert.Contains("MailText] 教务处：欢迎入学！", play.Do("press OpenMailBox", "press 入学通知"));
         Assert.Equal("邮箱", Play.Text("Canvas/PhonePanel/OpenMailBox/Text"));
         IM.SendEmail(new OriginEmail { emailType = EmailType.Keep, title = "未读" });
@@ -122,7 +122,8 @@ public class PhoneTests
 
     static Play SaveAndContinue(Play play, int year, int day)
     {
-        play.Do("press OpenSettingPanel", "press SaveAndReturn");
+        play.ReadChats();
+        play.Do("press CloseMyTablePanel", "press OpenSettingPanel", "press SaveAndReturn");
         string save = play.DataPath + "/gamesave.save";
         File.WriteAllText(save, Regex.Replace(File.ReadAllText(save), "Year\":\\d+,\"Day\":\\d+", $"Year\":{year},\"Day\":{day}"));
         play = new Play("01-Game", play.DataPath);
@@ -150,6 +151,26 @@ public class PhoneTests
         Assert.Equal("最后一年了，论文写得怎么样了？", Today());
         play.Sleep();
         Assert.Equal("", Today());
+        Assert.Equal(0, ConsolePlayer.ErrorCount);
+    }
+
+    [Fact]
+    public void AFriendChatsOnOrdinaryDaysAndItsRewardApplies()
+    {
+        Play play = Play.NewGame();
+        // 室友 sends at a rate of 0.3 on days 4-6; from seed 2 it sends
+        UnityEngine.Random.InitState(2);
+        play.Do("press CloseMyTablePanel");
+        for (int i = 0; i < 3; i++)
+        {
+            play.Do("click 室友", "press Option2", "click", "click", "click");
+        }
+        int win = IM.WinRate;
+        play.Do("click");
+        string shown = play.Sleep(6);
+        Assert.Contains("[Canvas/PhonePanel/ContactsPage/室友/Text] 室友（未读）", shown);
+        Assert.Contains("晚上一起打排位吗？", shown);
+        Assert.True(IM.WinRate > win);
         Assert.Equal(0, ConsolePlayer.ErrorCount);
     }
 

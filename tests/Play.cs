@@ -47,7 +47,7 @@ public sealed class Play
     /// <summary>Opens the phone, reads each unread chat to its end with the first reply offered, and closes the phone.</summary>
     public string ReadChats()
     {
-        string shown = Do("press HUD/OpenWeChat");
+        string shown = Do("press OpenWeChat");
         foreach (Character c in InteractiveManager.Instance.MailList)
         {
             while (Text("Canvas/PhonePanel/ContactsPage/" + c.GetCharacterName + "/Text").EndsWith("（未读）"))

@@ -16,7 +16,7 @@ public class ShopTests
         shown = play.Do("press 篮球", "press Buy");
         Assert.Contains("[Canvas/HUD/Money] 金钱：600", shown);
         Assert.Contains("篮球/Owned] 已拥有", shown);
-        shown = play.Do("press Close", "press ClosePanel", "press ClosePhoePanel", "press OpenStudentCardPanel");
+        shown = play.Do("press Close", "press ClosePanel", "press ClosePhoePanel", "press CloseMyTablePanel", "press OpenStudentCardPanel");
         Assert.Contains("情商：15", shown);
         Assert.Contains("购物狂", AchivementSystem.Instance.AchivementList);
         Assert.Equal(0, ConsolePlayer.ErrorCount);
@@ -47,7 +47,7 @@ public class ShopTests
         int win = im.WinRate, book = im.FindGoodBookRate;
         foreach (string item in new[] { "爱尼玛电动车", "轮滑鞋", "篮球", "体重秤", "台灯", "电竞耳机", "西装" })
         {
-            Assert.Contains(item + "/Owned] 已拥有", play.Do("press " + item, "press OpenAdsPanel", "press AdsBox/WatchAds", "press CloseAdsPanel", "press Close"));
+            Assert.Contains(item + "/Owned] 已拥有", play.Do("press " + item, "press OpenAdsPanel", "press AdsBox/WatchAds", "wait 1", "press AdsBox/WatchAds", "press Close"));
         }
         Assert.Equal(0.5f, PlaceManager.Instance.行动力减少系数);
         Assert.Equal((2, 2, 15, win + 10, book + 10, 10), (p.HealthGainEveryday, p.HappinessGainEveryday, p.GetCharm, im.WinRate, im.FindGoodBookRate, Player.Instance.PartTimeJobEffecien));
@@ -82,6 +82,7 @@ public class ShopTests
     public void AnAdGivesAHundredActionPointsThreeTimesAYear()
     {
         Play play = Play.NewGame();
+        play.Do("press CloseMyTablePanel");
         for (int i = 0; i < 10; i++)
         {
             play.Do("press OpenMap", "press 图书馆");
@@ -110,7 +111,7 @@ public class ShopTests
             Assert.Contains("ad: AdUnion video", shown);
             Assert.True(Owned("轮滑鞋"));
             Assert.Equal(1, PlayerPrefs.GetInt("看广告兑换成功轮滑鞋"));
-            play.Do("press CloseAdsPanel", "press Close", "press ClosePanel", "press ClosePhoePanel", "press OpenActionAdsPanel", "press WatchAds");
+            play.Do("wait 1", "press Close", "press ClosePanel", "press ClosePhoePanel", "press OpenActionAdsPanel", "press WatchAds");
             Assert.Equal(2, GameManager.Instance.AdsHasShow);
             play = new Play("00-Menu", play.DataPath);
             Assert.Contains("购物狂", play.Do("wait 5", "press OpenAchivementPanel"));

@@ -57,6 +57,7 @@ public class WorldTests
     public void TheMapTakesThePlayerToAnotherPlaceForActionPoints()
     {
         Play play = Play.NewGame();
+        Assert.Contains("blocked", play.Do("press OpenMap"));
         play.Do("press CloseMyTablePanel");
         Assert.Contains("[Canvas/PhonePanel/MapPage/操场/Text] 操场", play.Do("press OpenMap"));
         play.Do("press 操场");

@@ -123,7 +123,11 @@ namespace UnityEngine
             List<(T c, bool exact)> found = Candidates<T>(name);
             if (found.Count == 0) return null;
             if (typeof(Selectable).IsAssignableFrom(typeof(T)))
+            {
+                // a tap reaches the uncovered one first
+                foreach ((T c, bool exact) f in found) if (Interactable((Selectable)(Component)f.c) && !Blocked(f.c.gameObject)) return f.c;
                 foreach ((T c, bool exact) f in found) if (Interactable((Selectable)(Component)f.c)) return f.c;
+            }
             return found[0].c;
         }
 
