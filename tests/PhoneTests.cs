@@ -160,13 +160,8 @@ public class PhoneTests
         Play play = Play.NewGame();
         // 室友 sends at a rate of 0.3 on days 4-6; from seed 2 it sends
         UnityEngine.Random.InitState(2);
-        play.Do("press CloseMyTablePanel");
-        for (int i = 0; i < 3; i++)
-        {
-            play.Do("click 室友", "press Option2", "click", "click", "click");
-        }
+        IM.MailListAdd(CharacterManager.Instance.GetCharacter("室友"));
         int win = IM.WinRate;
-        play.Do("click");
         string shown = play.Sleep(6);
         Assert.Contains("[Canvas/PhonePanel/ContactsPage/室友/Text] 室友（未读）", shown);
         Assert.Contains("晚上一起打排位吗？", shown);
