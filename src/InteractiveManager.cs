@@ -873,6 +873,11 @@ public class InteractiveManager : MonoBehaviour
     public void WinRateIncreaseAndNoDisplay(int value)
     {
         WinRate += value;
+
+        if (WinRate > EveryRankDeltaWinpoint)
+        {
+            WinRate = EveryRankDeltaWinpoint;
+        }
     }
 
     //设置每个段位需要达到的胜点的值
@@ -1132,7 +1137,7 @@ public class InteractiveManager : MonoBehaviour
         if (File.Exists(Application.persistentDataPath+ "/intera.save"))
         {
             BinaryFormatter formatter2 = new BinaryFormatter();
-            FileStream loadFile = File.Open(Application.persistentDataPath + "/intera.save", FileMode.Open);
+            using FileStream loadFile = File.Open(Application.persistentDataPath + "/intera.save", FileMode.Open);
             InteractiveManagerDateSaver loadnote = (InteractiveManagerDateSaver)formatter2.Deserialize(loadFile);
             loadFile.Close();
 

@@ -182,7 +182,7 @@ public class LoadGame : MonoBehaviour
     /// </summary>
     void 强更判断()
     {
-        int TimeData = DateTime.Now.Year + DateTime.Now.Month;
+        int TimeData = DateTime.Now.Year * 100 + DateTime.Now.Month;
         Debug.Log("TimeData" + TimeData);
         if (TimeData > NextVersionTime)
         {
@@ -352,7 +352,7 @@ public class LoadGame : MonoBehaviour
         async.allowSceneActivation = false;
         while (async.progress < 0.9f)
         {
-            progress = (int)(async.progress) * 100;
+            progress = (int)(async.progress * 100);
             while (nDisPlayProgress < progress)
             {
                 ++nDisPlayProgress;

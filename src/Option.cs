@@ -139,7 +139,7 @@ public class Option : MonoBehaviour
 			if (this.info.MoneySpend > 0)
 			{
 				this.MoneySpend.gameObject.SetActive(true);
-				this.MoneySpend.GetComponent<Text>().text = this.info.MoneySpend.ToString();
+				this.MoneySpend.GetComponentInChildren<Text>().text = this.info.MoneySpend.ToString();
 			}
 			else
 			{

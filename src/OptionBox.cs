@@ -50,11 +50,13 @@ public class OptionBox : MonoBehaviour
 
 	public void Hide()
 	{
+		base.StopAllCoroutines();
 		base.StartCoroutine(this.DoHide());
 	}
 
 	public void Show()
 	{
+		base.StopAllCoroutines();
 		base.StartCoroutine(this.DoShow());
 	}
 

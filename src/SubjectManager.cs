@@ -846,7 +846,7 @@ public class SubjectManager : MonoBehaviour
             BinaryFormatter bf = new BinaryFormatter();
             // The binder limits which types the save file can create while it is read.
             bf.Binder = new SaveBinder();
-            FileStream file = File.Open(Application.persistentDataPath + "/subject.save", FileMode.Open);
+            using FileStream file = File.Open(Application.persistentDataPath + "/subject.save", FileMode.Open);
             SubjectManagerSaver TempSaver = (SubjectManagerSaver) bf.Deserialize(file);
             file.Close();
 

@@ -26,7 +26,7 @@ public class WorldTests
     {
         Play play = Play.NewGame();
         string shown = play.Do("press CloseMyTablePanel", "click 室友");
-        Assert.Contains("[Canvas/OptionBox/Option2/MoneySpend] 50", shown);
+        Assert.Contains("[Canvas/OptionBox/Option2/MoneySpend/Text] 50", shown);
         Assert.Contains("[Canvas/OptionBox/Option3/Condition] 智商>50解锁", shown);
         Assert.Contains("not interactable", play.Do("press Option3"));
         shown = play.Do("press Option1", "click", "click");

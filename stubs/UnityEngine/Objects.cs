@@ -70,6 +70,7 @@ namespace UnityEngine
     {
         public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
         public void Invoke(string methodName, float time) { Engine.Invoke(this, methodName, time); }
+        public void StopAllCoroutines() { Engine.StopAllCoroutines(this); }
     }
 
     public sealed class GameObject : Object
@@ -110,6 +111,12 @@ namespace UnityEngine
         public T AddComponent<T>() where T : Component
         {
             if (typeof(Transform).IsAssignableFrom(typeof(T))) return (T)(Component)_transform;
+            // As in Unity, one object holds one Graphic (Text, Image): a second is refused with an error.
+            if (typeof(UI.Graphic).IsAssignableFrom(typeof(T)) && GetComponent<UI.Graphic>() != null)
+            {
+                Debug.LogError("Can't add component '" + typeof(T).Name + "' to " + name + " because it conflicts with the existing Graphic derived component!");
+                return null;
+            }
             Component c = (Component)Activator.CreateInstance(typeof(T), true);
             c.go = this;
             components.Add(c);
