@@ -157,22 +157,6 @@ public class MenuTests : IDisposable
         Assert.Null(GameObject.Find("Canvas/EnterKeyPanel"));
     }
 
-    [Fact]
-    public void TheUpdatePromptComesOnlyAfterTheNextVersionMonth()
-    {
-        Open("00-Menu");
-        LoadGame menu = Find<LoadGame>();
-        GameObject prompt = GameObject.Find("Canvas/更新提示Panel");
-        const BindingFlags Own = BindingFlags.NonPublic | BindingFlags.Instance;
-        foreach (DateTime next in new[] { DateTime.Now, DateTime.Now.AddMonths(-1) })
-        {
-            prompt.SetActive(false);
-            typeof(LoadGame).GetField("NextVersionTime", Own).SetValue(menu, next.Year * 100 + next.Month);
-            typeof(LoadGame).GetMethod("强更判断", Own).Invoke(menu, null);
-            Assert.Equal(next.Month != DateTime.Now.Month, prompt.activeSelf);
-        }
-    }
-
     static float SplashAlpha() => ((UIAnimation)typeof(LoadGame).GetField("SplashFor4399", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Find<LoadGame>())).GetComponent<CanvasGroup>().alpha;
 
     [Fact]

@@ -1,3 +1,6 @@
+using System;
+using System.Reflection;
+using UnityEngine;
 using Xunit;
 
 public class StartTests
@@ -29,5 +32,16 @@ public class StartTests
         Assert.Contains("[Canvas/更新提示Panel/Text]", play.All);
         Assert.Contains("blocked", play.Do("press NewGame"));
         Assert.Contains("url: https://www.3839.com/a/114111.htm", play.Do("press 更新提示Panel/OpenKuaibaoWeb"));
+        // the prompt comes once the next version's month (year * 100 + month) is past
+        LoadGame menu = UnityEngine.Object.FindObjectOfType<LoadGame>();
+        GameObject prompt = GameObject.Find("Canvas/更新提示Panel");
+        const BindingFlags Own = BindingFlags.NonPublic | BindingFlags.Instance;
+        foreach (DateTime next in new[] { DateTime.Now, DateTime.Now.AddMonths(-1) })
+        {
+            prompt.SetActive(false);
+            typeof(LoadGame).GetField("NextVersionTime", Own).SetValue(menu, next.Year * 100 + next.Month);
+            typeof(LoadGame).GetMethod("强更判断", Own).Invoke(menu, null);
+            Assert.Equal(next.Month != DateTime.Now.Month, prompt.activeSelf);
+        }
     }
 }

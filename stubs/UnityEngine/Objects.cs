@@ -114,7 +114,7 @@ namespace UnityEngine
             // As in Unity, one object holds one Graphic (Text, Image): a second is refused with an error.
             if (typeof(UI.Graphic).IsAssignableFrom(typeof(T)) && GetComponent<UI.Graphic>() != null)
             {
-                Debug.LogError("Can't add component '" + typeof(T).Name + "' to " + name + " because it conflicts with the existing Graphic derived component!");
+                Debug.LogError(name + " already has a Graphic; " + typeof(T).Name + " not added");
                 return null;
             }
             Component c = (Component)Activator.CreateInstance(typeof(T), true);
