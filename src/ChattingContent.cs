@@ -131,15 +131,15 @@ public class ChattingContent : MonoBehaviour {
     /// </summary>
     void CheckContentHeight()
     {
-        float GameContentWidth = 0;
+        float ContentHeight = 0;
         for (int i = 0; i < Content.childCount; i++)
         {
-            GameContentWidth += Content.GetChild(i).GetComponent<RectTransform>().sizeDelta.y;
+            ContentHeight += Content.GetChild(i).GetComponent<RectTransform>().sizeDelta.y;
         }
         // The padding is read from this object's VerticalLayoutGroup, not from Content's.
-        GameContentWidth += GetComponent<VerticalLayoutGroup>().padding.top + GetComponent<VerticalLayoutGroup>().padding.bottom;
-        if (GameContentWidth > OriginHeight)
-            Content.GetComponent<RectTransform>().sizeDelta = new Vector2(Content.GetComponent<RectTransform>().sizeDelta.x, GameContentWidth);
+        ContentHeight += GetComponent<VerticalLayoutGroup>().padding.top + GetComponent<VerticalLayoutGroup>().padding.bottom;
+        if (ContentHeight > OriginHeight)
+            Content.GetComponent<RectTransform>().sizeDelta = new Vector2(Content.GetComponent<RectTransform>().sizeDelta.x, ContentHeight);
     }
 
     /// <summary>

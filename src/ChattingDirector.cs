@@ -113,24 +113,24 @@ public class ChattingDirector : MonoBehaviour {
     {
         // Stored so DoSlideDown covers the same distance; a second slide up overwrites it.
         DistanceThisTime = Distance;
-        float XDelta = 0;
-        while (XDelta < Distance)
+        float YDelta = 0;
+        while (YDelta < Distance)
         {
             Scroll.localPosition += Vector3.up * Speed;
             weChatInputArea.transform.localPosition += Vector3.up * Speed;
-            XDelta += Speed;
+            YDelta += Speed;
             yield return null;
         }
     }
 
     public IEnumerator DoSlideDown()
     {
-        float XDelta = 0;
-        while (XDelta < DistanceThisTime)
+        float YDelta = 0;
+        while (YDelta < DistanceThisTime)
         {
             Scroll.localPosition += Vector3.down * Speed;
             weChatInputArea.transform.localPosition += Vector3.down * Speed;
-            XDelta += Speed;
+            YDelta += Speed;
             yield return null;
         }
     }
@@ -140,11 +140,11 @@ public class ChattingDirector : MonoBehaviour {
     /// </summary>
     void TalkEnd(XmlNodeList RewardList)
     {
-        foreach (XmlNode SingleRewardList in RewardList)
+        foreach (XmlNode SingleReward in RewardList)
         {
-            if (SingleRewardList.InnerText.Length != 0)
+            if (SingleReward.InnerText.Length != 0)
             {
-                string[] signals = Regex.Split(SingleRewardList.InnerText, "：");
+                string[] signals = Regex.Split(SingleReward.InnerText, "：");
                 switch (signals[0])
                 {
                     case "心情":

@@ -303,13 +303,13 @@ public class GameManager : MonoBehaviour
 
 	public void NextSchoolYear()
 	{
-		int num = (int)this.CurrentSchoolYear;
-		Debug.Log("currentSchoolYear" + num);
+		int year = (int)this.CurrentSchoolYear;
+		Debug.Log("currentSchoolYear" + year);
 		// Years are compared by enum value; after value 8 the next call ends the game instead of
 		// advancing.
-		if (num < 8)
+		if (year < 8)
 		{
-			this.CurrentSchoolYear = (SchoolYear)(num + 1);
+			this.CurrentSchoolYear = (SchoolYear)(year + 1);
 			Timer.Instance.SchoolYearBeggin();
 			InteractiveManager.Instance.NewYearBeggin();
 			// Raising the event without a null check throws if nothing is subscribed; Start always
@@ -407,12 +407,12 @@ public class GameManager : MonoBehaviour
 		// The flag is 0 for a new game and 1 when a save exists; any other value does nothing.
 		if (PlayerPrefs.HasKey("有存档"))
 		{
-			int @int = PlayerPrefs.GetInt("有存档");
-			if (@int == 0)
+			int saveFlag = PlayerPrefs.GetInt("有存档");
+			if (saveFlag == 0)
 			{
 				base.StartCoroutine(this.DoGameBeggin());
 			}
-			else if (@int == 1)
+			else if (saveFlag == 1)
 			{
 				this.LoadAllDate();
 			}

@@ -22,40 +22,40 @@ public class GraduateCertificate : MonoBehaviour
         yield return DoSentense("姓名：皮皮 专业：土木工程", false, 0);
         yield return DoSentense("大学四年，岁月匆匆。在这四年间：", false, 0);
 
-        int TotalGrade = 0;
-        int 优Grade = 0;
+        int TotalCredit = 0;
+        int 优Credit = 0;
         int point = 0;
         foreach (var subject in SubjectManager.Instance.FinishSubjectList)
         {
-            TotalGrade += subject.GetDifficulty;
+            TotalCredit += subject.GetDifficulty;
             if (subject.GetSubjectRate().Equals(SubjectRate.优))
             {
-                优Grade += subject.GetDifficulty;
+                优Credit += subject.GetDifficulty;
             }
             point += subject.GetDifficulty * subject.GetDifficulty * (int)(subject.GetSubjectRate()) * 30;
         }
-        yield return DoSentense("你一共修了" + TotalGrade.ToString() + "的学分，其中" + 优Grade.ToString() + "获得了优秀。", true, point);
+        yield return DoSentense("你一共修了" + TotalCredit.ToString() + "的学分，其中" + 优Credit.ToString() + "获得了优秀。", true, point);
 
         //论文部分
         int ThesisDenfenseTime = GlobalMemery.ThesisDenfenseRightTimes;
-        int TotalPoint = 0;
+        int ThesisPoint = 0;
         if (SubjectManager.Instance.selectedThesis != null)
         {
             //论文答辩对论文分数有影响
-            TotalPoint = (int)(SubjectManager.Instance.selectedThesis.GetThesisPoint * (1f + ThesisDenfenseTime / 10f));
+            ThesisPoint = (int)(SubjectManager.Instance.selectedThesis.GetThesisPoint * (1f + ThesisDenfenseTime / 10f));
         }
-        yield return DoSentense("你的论文答辩，取得了一个不错的成绩。", true, TotalPoint);
+        yield return DoSentense("你的论文答辩，取得了一个不错的成绩。", true, ThesisPoint);
 
         //最终部分
-        GlobalMemery.GraduationPoint = point + TotalPoint;
+        GlobalMemery.GraduationPoint = point + ThesisPoint;
         if (GlobalMemery.GraduationPoint > AchivementSystem.Instance.HightestScore)
         {
-            totalGrade.SetTotalGrade(point + TotalPoint, true);
+            totalGrade.SetTotalGrade(point + ThesisPoint, true);
             AchivementSystem.Instance.HightestScore = GlobalMemery.GraduationPoint;
         }
         else
         {
-            totalGrade.SetTotalGrade(point + TotalPoint, false);
+            totalGrade.SetTotalGrade(point + ThesisPoint, false);
         }
 
         yield return StartCoroutine(totalGrade.GetComponent<UIAnimation>().FadeIn(0.5f));

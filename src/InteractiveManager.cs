@@ -1136,9 +1136,9 @@ public class InteractiveManager : MonoBehaviour
         //如果文件存在的话
         if (File.Exists(Application.persistentDataPath+ "/intera.save"))
         {
-            BinaryFormatter formatter2 = new BinaryFormatter();
+            BinaryFormatter formatter = new BinaryFormatter();
             using FileStream loadFile = File.Open(Application.persistentDataPath + "/intera.save", FileMode.Open);
-            InteractiveManagerDateSaver loadnote = (InteractiveManagerDateSaver)formatter2.Deserialize(loadFile);
+            InteractiveManagerDateSaver loadnote = (InteractiveManagerDateSaver)formatter.Deserialize(loadFile);
             loadFile.Close();
 
             //读取两个邮箱信号

@@ -275,7 +275,7 @@ public class LoadGame : MonoBehaviour
             ++count;
             if (count >= 3)
             {
-                LoadingText.text = str;
+                LoadingText.text = LoadingStr;
                 count = 0;
 
             }
@@ -459,7 +459,7 @@ public class LoadGame : MonoBehaviour
 
 
 
-    string str = "Loading";
+    string LoadingStr = "Loading";
 
     #region 打开兑换码面板 
     /// <summary>
