@@ -46,7 +46,7 @@ public class ChattingContent : MonoBehaviour {
                     // Replay shows the transfer only; money is granted only in DoContent.
                     case "转账":DoTransferImmediate(int.Parse(signals[1]), characterName);break;
                     case "主角": DoPlayerSentenceImmediate(signals[1]);break;
-                    case "约会": GameObject go = Instantiate(NowTextPrefabs, Content); break;
+                    case "约会": Instantiate(NowTextPrefabs, Content); break;
                     default: Debug.LogError("SomethingWrong"); break;
                 }
             }
@@ -84,7 +84,7 @@ public class ChattingContent : MonoBehaviour {
                     case "约会":
                         // A date spends action points before the time marker is added.
                         yield return StartCoroutine(Timer.Instance.DoActionPointComsumeLong(null,"一段时间后"));
-                        GameObject go = Instantiate(NowTextPrefabs, Content);
+                        Instantiate(NowTextPrefabs, Content);
                         CheckContentHeight();
                         break;
                     default: Debug.LogError("SomethingWrong"); break;

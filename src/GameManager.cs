@@ -127,47 +127,19 @@ public class GameManager : MonoBehaviour
 		});
 		TGSDK.AdShowSuccessCallback = new Action<string, string>(delegate(string scene, string msg)
 		{
-			Debug.Log(string.Concat(new string[]
-			{
-				"AdShow : ",
-				scene,
-				" SuccessCallback : ",
-				msg
-			}));
+			Debug.Log("AdShow : " + scene + " SuccessCallback : " + msg);
 		});
 		TGSDK.AdShowFailedCallback = new Action<string, string, string>(delegate(string scene, string msg, string err)
 		{
-			Debug.Log(string.Concat(new string[]
-			{
-				"AdShow : ",
-				scene,
-				" FailedCallback : ",
-				msg,
-				", ",
-				err
-			}));
+			Debug.Log("AdShow : " + scene + " FailedCallback : " + msg + ", " + err);
 		});
 		TGSDK.AdCloseCallback = new Action<string, string, bool>(delegate(string scene, string msg, bool award)
 		{
-			Debug.Log(string.Concat(new object[]
-			{
-				"AdClose : ",
-				scene,
-				" Callback : ",
-				msg,
-				" Award : ",
-				award
-			}));
+			Debug.Log("AdClose : " + scene + " Callback : " + msg + " Award : " + award);
 		});
 		TGSDK.AdClickCallback = new Action<string, string>(delegate(string scene, string msg)
 		{
-			Debug.Log(string.Concat(new string[]
-			{
-				"AdClick : ",
-				scene,
-				" Callback : ",
-				msg
-			}));
+			Debug.Log("AdClick : " + scene + " Callback : " + msg);
 		});
 		TGSDK.PreloadAd();
 	}
@@ -179,8 +151,7 @@ public class GameManager : MonoBehaviour
 			this.adsFor = AdsFor.Goods;
 			if (this.adUnionVideo == null)
 			{
-				string spotId = "YOUR_VIDEO_SPOT_ID";
-				this.adUnionVideo = new AdUnionVideo(spotId);
+				this.adUnionVideo = new AdUnionVideo("YOUR_VIDEO_SPOT_ID");
 			}
 			this.adUnionVideo.show();
 		}
@@ -231,8 +202,7 @@ public class GameManager : MonoBehaviour
 
 	public void InitVideo()
 	{
-		string spotId = "YOUR_VIDEO_SPOT_ID";
-		this.adUnionVideo = new AdUnionVideo(spotId);
+		this.adUnionVideo = new AdUnionVideo("YOUR_VIDEO_SPOT_ID");
 	}
 
 	public void ShowVideo()
@@ -241,8 +211,7 @@ public class GameManager : MonoBehaviour
 		{
 			if (this.adUnionVideo == null)
 			{
-				string spotId = "YOUR_VIDEO_SPOT_ID";
-				this.adUnionVideo = new AdUnionVideo(spotId);
+				this.adUnionVideo = new AdUnionVideo("YOUR_VIDEO_SPOT_ID");
 			}
 			this.adsFor = AdsFor.ActionPoint;
 			this.adUnionVideo.show();
@@ -343,8 +312,7 @@ public class GameManager : MonoBehaviour
 	{
 		if (this.currentActivity == null)
 		{
-			AndroidJavaClass androidJavaClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-			this.currentActivity = androidJavaClass.GetStatic<AndroidJavaObject>("currentActivity");
+			this.currentActivity = new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity");
 		}
 		return this.currentActivity;
 	}
@@ -353,11 +321,8 @@ public class GameManager : MonoBehaviour
 	{
 		Debug.Log("somethingHapen");
 		this.jc = new AndroidJavaClass("cn.m4399.game.MainActivity");
-		this.jo = this.jc.CallStatic<AndroidJavaObject>("GetInstance", new object[0]);
-		this.jo.Call("initSDK", new object[]
-		{
-			this.GetCurrentActivity()
-		});
+		this.jo = this.jc.CallStatic<AndroidJavaObject>("GetInstance");
+		this.jo.Call("initSDK", this.GetCurrentActivity());
 	}
 
 	public void Test2()
@@ -370,7 +335,7 @@ public class GameManager : MonoBehaviour
 
 	public void Test3()
 	{
-		MessageManager.Instance.ShowMessageImmediate("showSDKVersion" + this.jo.Call<string>("showSDKVersion", new object[0]), MessageColor.Red);
+		MessageManager.Instance.ShowMessageImmediate("showSDKVersion" + this.jo.Call<string>("showSDKVersion"), MessageColor.Red);
 	}
 
 	public void Test4()
@@ -386,7 +351,7 @@ public class GameManager : MonoBehaviour
 
 	public void Test5()
 	{
-		MessageManager.Instance.ShowMessageImmediate(this.jc.CallStatic<string>("StaticTest", new object[0]), MessageColor.Red);
+		MessageManager.Instance.ShowMessageImmediate(this.jc.CallStatic<string>("StaticTest"), MessageColor.Red);
 	}
 
 	public void ReturnToMain()
@@ -399,7 +364,6 @@ public class GameManager : MonoBehaviour
 		this.gameCover.Invisibla();
 		yield return base.StartCoroutine(this.gameCover.GetComponent<UIAnimation>().FadeIn(0.3f));
 		base.StartCoroutine(this.gameCover.Load());
-		yield break;
 	}
 
 	public void GameBeggin()
@@ -440,7 +404,6 @@ public class GameManager : MonoBehaviour
 		}
 		yield return base.StartCoroutine(this.gameCover.GameBeggin());
 		DialogueManager.Instance.SayMyWord("今天是开学第一天，向往已久的大学生活真的开始了呢。总而言之，先用电脑选课吧。");
-		yield break;
 	}
 
 	public void SaveAllDate()

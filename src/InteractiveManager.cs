@@ -649,8 +649,7 @@ public class InteractiveManager : MonoBehaviour
         {
             if (cwmc.character == cha)
             {
-                WeChatMessage wc = new WeChatMessage(cwmc.GetComfessionMessage());
-                return wc;
+                return new WeChatMessage(cwmc.GetComfessionMessage());
             }
         }
 
@@ -677,9 +676,7 @@ public class InteractiveManager : MonoBehaviour
     private XmlNode LoadCharacterWeChatMessageCommandNode(string characterName)
     {
 
-        XmlDocument doc = new XmlDocument();
-
-        doc = LoadXml("WeChatDialogueSetting");
+        XmlDocument doc = LoadXml("WeChatDialogueSetting");
         XmlNodeList list = doc.SelectNodes("//Dialogues");
         foreach (XmlNode node in list)
         {
@@ -1080,7 +1077,7 @@ public class InteractiveManager : MonoBehaviour
 
     public void CaculatePercent(int totalNum)
     {
-        Percent = (float)totalNum / 75.0f;
+        Percent = totalNum / 75.0f;
         //进度条只能显示0.000了
         Percent = (float)System.Math.Round(Percent, 3);
         if (Percent >= 0.999f)

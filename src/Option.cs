@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.UI;
 
 /// <summary>
@@ -45,7 +44,7 @@ public class Option : MonoBehaviour
 		// The Button is added at runtime, so the prefab must not already carry one or it would end
 		// up with two.
 		this.btn = base.gameObject.AddComponent<Button>();
-		this.btn.onClick.AddListener(new UnityAction(this.OnClick));
+		this.btn.onClick.AddListener(this.OnClick);
 	}
 
 	public void SetOption(OptionInfo info)
@@ -148,7 +147,7 @@ public class Option : MonoBehaviour
 			if (this.info.ActionPointComsume > 0)
 			{
 				this.OptionConsume.gameObject.SetActive(true);
-				this.OptionConsume.GetComponent<Text>().text = "行动力消耗：" + this.info.ActionPointComsume.ToString();
+				this.OptionConsume.text = "行动力消耗：" + this.info.ActionPointComsume.ToString();
 			}
 			else
 			{

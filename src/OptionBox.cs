@@ -70,7 +70,6 @@ public class OptionBox : MonoBehaviour
 			base.transform.localPosition = Vector3.MoveTowards(base.transform.localPosition, this.hidePos, this.OptionBoxMoveSpeed);
 			yield return null;
 		}
-		yield break;
 	}
 
 	private IEnumerator DoShow()
@@ -84,7 +83,6 @@ public class OptionBox : MonoBehaviour
 			yield return null;
 		}
 		this.SetAllOptionInteractive(true);
-		yield break;
 	}
 
 	private void SetAllOptionInteractive(bool TrueOrFalse)

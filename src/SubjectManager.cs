@@ -107,8 +107,7 @@ public class SubjectManager : MonoBehaviour
     private void LoadSubject()
     {
         //xml文档
-        XmlDocument doc = new XmlDocument();
-        doc = InteractiveManager.Instance.LoadXml("SubjectSetting");
+        XmlDocument doc = InteractiveManager.Instance.LoadXml("SubjectSetting");
 
         //找到XML路径
         XmlNodeList Subjects = doc.SelectNodes("//Subject");
@@ -249,8 +248,7 @@ public class SubjectManager : MonoBehaviour
     private void LoadCourse()
     {
         //xml文档
-        XmlDocument doc = new XmlDocument();
-        doc = InteractiveManager.Instance.LoadXml("NewCourseSetting");
+        XmlDocument doc = InteractiveManager.Instance.LoadXml("NewCourseSetting");
 
         //找到XML路径
         XmlNodeList Trees = doc.SelectNodes("//Courses");
