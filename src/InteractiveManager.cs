@@ -410,7 +410,7 @@ public class InteractiveManager : MonoBehaviour
         //如果是在第一学期到第三学期
         if (GameManager.Instance.CurrentSchoolYear != SchoolYear.第四学年)
         {
-            if (Timer.Instance.GetDay + 1 >= 10)
+            if (Timer.Instance.GetDay + 1 >= GameManager.SemesterDayLong)
             {
                 go.GetComponent<BlackCover>().Title.text = "考试日";
 
@@ -423,7 +423,7 @@ public class InteractiveManager : MonoBehaviour
         }
         else
         {
-            if (Timer.Instance.GetDay + 1 >= 10)
+            if (Timer.Instance.GetDay + 1 >= GameManager.SemesterDayLong)
             {
                 go.GetComponent<BlackCover>().Title.text = "答辩日";
 
@@ -443,7 +443,7 @@ public class InteractiveManager : MonoBehaviour
         
         if (GameManager.Instance.CurrentSchoolYear != SchoolYear.第四学年)
         {
-            if (Timer.Instance.GetDay + 1 >= 10)
+            if (Timer.Instance.GetDay + 1 >= GameManager.SemesterDayLong)
             {
                
                 yield return StartCoroutine(WaitForClick());
@@ -470,7 +470,7 @@ public class InteractiveManager : MonoBehaviour
         }
         else
         {
-            if (Timer.Instance.GetDay + 1 >= 10)
+            if (Timer.Instance.GetDay + 1 >= GameManager.SemesterDayLong)
             {
                 //<开始学校答辩>
                 OpenThesisDefensePanel();

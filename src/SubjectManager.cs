@@ -663,9 +663,8 @@ public class SubjectManager : MonoBehaviour
     ///检测游戏是否已经结束
     public bool CheckGameIsOver()
     {
-        // Ends the game when failures exceed 3, matching 最大挂科数; exactly three failures do not end
-        // it.
-        if (SubjectThatNoPass.Count > 3)
+        // Ends the game when failures exceed 最大挂科数; exactly that many failures do not end it.
+        if (SubjectThatNoPass.Count > 最大挂科数)
         {
             return true;
         }
