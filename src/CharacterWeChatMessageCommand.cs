@@ -133,30 +133,30 @@ public class CharacterWeChatMessageCommand
     protected virtual XmlNode GetWeChatMessage(List<WechatMessageAndType> MessageList)
     {
         // Collects indices of entries whose first sentence has not yet been received.
-        List<int> tem = new List<int>();
+        List<int> unreceived = new List<int>();
         int i = 0;
         foreach(WechatMessageAndType xn in MessageList)
         {
             UnityEngine.Debug.Log(InteractiveManager.Instance.ReceivedMessagesFirstSentence.Contains(xn.FirstSentece));
             if (!InteractiveManager.Instance.ReceivedMessagesFirstSentence.Contains(xn.FirstSentece))
             {
-                tem.Add(i);
+                unreceived.Add(i);
             }
             i++;
         }
-        if (tem.Count == 0)
+        if (unreceived.Count == 0)
         {
             return null;
         }
         // Picks uniformly among the candidates; with 3 candidates, Range(0,3) yields 0, 1 or 2.
-        WechatMessageAndType wxTpe = MessageList[tem[UnityEngine.Random.Range(0, tem.Count)]];
+        WechatMessageAndType chosen = MessageList[unreceived[UnityEngine.Random.Range(0, unreceived.Count)]];
         // Only once-only messages are recorded, so repeatable ones stay eligible every time.
-        if (wxTpe.IsOnlySendOnce)
+        if (chosen.IsOnlySendOnce)
         {
-            UnityEngine.Debug.Log(wxTpe.FirstSentece);
-            InteractiveManager.Instance.ReceivedMessagesFirstSentence.Add(wxTpe.FirstSentece);
+            UnityEngine.Debug.Log(chosen.FirstSentece);
+            InteractiveManager.Instance.ReceivedMessagesFirstSentence.Add(chosen.FirstSentece);
         }
-        return wxTpe.message;
+        return chosen.message;
     }
 
     /// <summary>

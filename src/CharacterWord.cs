@@ -103,10 +103,10 @@ public class CharacterWord : MonoBehaviour {
     {
         // Pending gain text is appended as a final bracketed sentence; with nothing pending the
         // content is unchanged.
-        string tem = MessageManager.Instance.GetStackMessageStr();
-        if (tem.Length != 0)
+        string gain = MessageManager.Instance.GetStackMessageStr();
+        if (gain.Length != 0)
         {
-            content = content + "；(" + tem + ")";
+            content = content + "；(" + gain + ")";
         }
         CharacterName.text = NobodyName;
         CharacterFavorite.text = "-";
@@ -134,10 +134,10 @@ public class CharacterWord : MonoBehaviour {
     public IEnumerator DoContentAndShowGain(Character character,string content)
     {
         // Same as DoNobodyContentAndShowGain, but shows the character's stats.
-        string tem = MessageManager.Instance.GetStackMessageStr();
-        if (tem.Length != 0)
+        string gain = MessageManager.Instance.GetStackMessageStr();
+        if (gain.Length != 0)
         {
-            content = content + "；(" + tem + ")";
+            content = content + "；(" + gain + ")";
         }
         CharacterName.text = character.GetCharacterName;
         CharacterFavorite.text = "好感度：" + character.relationshipAndFavorite.GetFavoriteDegree.ToString();
@@ -171,8 +171,8 @@ public class CharacterWord : MonoBehaviour {
 		output.Remove(0,output.Length);
 		for(int i = 0; i < sentence.Length;i++)
 		{
-			string tem = sentence.Substring(i,1);
-			output.Append(tem);
+			string letter = sentence.Substring(i,1);
+			output.Append(letter);
 			Content.text  = output.ToString();
             // Plays the tap sound on characters 0, 4, 8 and so on, not on every letter.
             if(i % 4 == 0)

@@ -79,13 +79,13 @@ public class GraduateCertificate : MonoBehaviour
         
         SoundManager.Instance.PlayTapSound();
 
-        SingleGradeContent temtext = Instantiate(singleGradeContentPrefabs, Content);
-        temtext.SetSingleGradeContent(sentence, ShowGrade, Grade);
-        yield return StartCoroutine(temtext.GetComponent<UIAnimation>().FadeIn(1f));
+        SingleGradeContent gradeContent = Instantiate(singleGradeContentPrefabs, Content);
+        gradeContent.SetSingleGradeContent(sentence, ShowGrade, Grade);
+        yield return StartCoroutine(gradeContent.GetComponent<UIAnimation>().FadeIn(1f));
 
         yield return new WaitForSeconds(TextInterval);
 
-        temtext.GetComponent<HorizontalLayoutGroup>().SetLayoutHorizontal();
+        gradeContent.GetComponent<HorizontalLayoutGroup>().SetLayoutHorizontal();
 
         Content.GetComponent<VerticalLayoutGroup>().SetLayoutVertical();
     }
