@@ -73,8 +73,8 @@ public class GameManager : MonoBehaviour
 	{
 		TGSDK.Initialize("YOUR_TGSDK_APP_ID", "YOUR_TGSDK_CHANNEL_ID");
 		this.PreloadAd();
-		// Replaced by PreloadAd just below, which assigns AdCloseCallback again with a
-		// logging-only handler; the last assignment wins.
+		// Assigned after PreloadAd, so this rewarding handler replaces PreloadAd's logging-only
+		// AdCloseCallback; the last assignment wins.
 		TGSDK.AdCloseCallback = new Action<string, string, bool>(delegate(string scene, string name, bool award)
 		{
 			if (scene == "YOUR_ACTION_POINT_SCENE_ID")

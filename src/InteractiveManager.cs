@@ -1136,7 +1136,6 @@ public class InteractiveManager : MonoBehaviour
             BinaryFormatter formatter = new BinaryFormatter();
             using FileStream loadFile = File.Open(Application.persistentDataPath + "/intera.save", FileMode.Open);
             InteractiveManagerDateSaver loadnote = (InteractiveManagerDateSaver)formatter.Deserialize(loadFile);
-            loadFile.Close();
 
             //读取两个邮箱信号
             LoadMailList(loadnote.MailistName);

@@ -845,7 +845,6 @@ public class SubjectManager : MonoBehaviour
             bf.Binder = new SaveBinder();
             using FileStream file = File.Open(Application.persistentDataPath + "/subject.save", FileMode.Open);
             SubjectManagerSaver TempSaver = (SubjectManagerSaver) bf.Deserialize(file);
-            file.Close();
 
             // Replaces the lists outright, so anything else holding the old lists no longer sees
             // the live ones. AcademyList and LastExamResult are not restored.
